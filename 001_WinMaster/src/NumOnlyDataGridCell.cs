@@ -1,0 +1,38 @@
+using Microsoft.VisualBasic;
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace WinMaster
+{
+    class NumOnlyDataGridControl : DataGridViewTextBoxEditingControl
+    {
+        /// <summary>
+        /// Only a culture name containing "fr" gets a comma, so other comma-decimal cultures still
+        /// get a period.
+        /// </summary>
+        public static string GetDecimalSeparator()
+        {
+            if (CultureInfo.CurrentCulture.Name.Contains("fr")) return ",";
+            return ".";
+        }
+    }
+
+    class NumOnlyDataGridCell : DataGridViewTextBoxCell
+    {
+        /// <summary>
+        /// Makes cells of this column edit through NumOnlyDataGridControl.
+        /// </summary>
+        public override Type EditType
+        {
+            get { return typeof(NumOnlyDataGridControl); }
+        }   
+    }
+
+    class NumOnlyColumn : DataGridViewColumn
+    {
+        public NumOnlyColumn() : base(new NumOnlyDataGridCell())
+        {}
+    }
+}
