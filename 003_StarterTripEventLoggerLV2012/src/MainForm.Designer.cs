@@ -278,7 +278,7 @@ namespace StarterTripEventLogger_LV2012
             // 
             this.openFileDialog1.CheckPathExists = false;
             this.openFileDialog1.FileName = "*.csv";
-            this.openFileDialog1.Filter = "\"Delimited file (*.csv)|*.csv\";";
+            this.openFileDialog1.Filter = "Delimited file (*.csv)|*.csv";
             this.openFileDialog1.InitialDirectory = "\"\"";
             this.openFileDialog1.Title = "Locate and open a CSV file";
             // 

@@ -166,9 +166,9 @@ namespace StarterTripEventLogger_LV2012
                         // A version file pairs with the CSV only when its name contains "Version"
                         // and its prefix before the last underscore equals the CSV prefix. The
                         // first match wins.
-                        if (file.ToString().Contains("Version"))
+                        if (file.Name.Contains("Version"))
                         {
-                            string my_filename = file.ToString().Remove(file.ToString().LastIndexOf('_'));  //This is from text version file
+                            string my_filename = file.Name.Remove(file.Name.LastIndexOf('_'));  //This is from text version file
 
                             if (myShortFileName == my_filename)
                             {
@@ -642,6 +642,7 @@ namespace StarterTripEventLogger_LV2012
                     // table is bound through a BindingSource rather than directly.
                     BindingSource bindingSource = new BindingSource(pTable, null);
                     this.dataGridViewTrip.DataSource = bindingSource;
+                    this.dataGridViewTrip_BindingContextChanged(this.dataGridViewTrip, EventArgs.Empty);
 
                     textBoxLog.Text += ("\n" + "The csv file " + openFileDialog1.FileName + " loaded at " + DateTime.Now.ToString("M/d/yyyy hh:mm:ss tt"));
                     // The last loaded path is kept in the registry under "CSV_Path".
@@ -1117,17 +1118,18 @@ namespace StarterTripEventLogger_LV2012
         }
 
         /// <summary>
-        /// This writes the session log to a folder on the C: drive. Application.Exit then raises
-        /// FormClosing, which appends the same text to the file under local application data as
-        /// well.
+        /// This writes the session log to a folder at the root of the program's drive (C:\ on
+        /// Windows). Application.Exit then raises FormClosing, which appends the same text to the
+        /// file under local application data as well.
         /// </summary>
         private void exitToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            String file = "C:\\starterTripEventLogger\\starterTripEventLogger.txt";
+            String folder = Path.Combine(Path.GetPathRoot(Application.StartupPath), "starterTripEventLogger");
+            String file = Path.Combine(folder, "starterTripEventLogger.txt");
 
-            if (!Directory.Exists("C:\\starterTripEventLogger"))
+            if (!Directory.Exists(folder))
             {
-                Directory.CreateDirectory("C:\\starterTripEventLogger");
+                Directory.CreateDirectory(folder);
             }
 
             if (!File.Exists(file))
