@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Text;
-using IComms;
 using WMDatabase;
 
 namespace WMComms
@@ -10,13 +9,13 @@ namespace WMComms
     /// are re-raised with this manager as sender, so subscribers never need to re-subscribe when
     /// the protocol changes.
     /// </summary>
-    public class CommsManager : IComms.IComms
+    public class CommsManager : IComms
     {
         /// <summary>
         /// Null until SetProtocol or SetMode(Simulation) runs; most forwarding methods then do
         /// nothing and return their default result.
         /// </summary>
-        private IComms.IComms activeProtocol;
+        private IComms activeProtocol;
         private string activeProtocolName;
 
         /// <summary>
@@ -35,8 +34,8 @@ namespace WMComms
         /// Both delegates are handed to each protocol only when it is created, so registering them
         /// after SetProtocol leaves the current protocol without them.
         /// </summary>
-        private IComms.LogMessageDelegate logMessageDelegate;
-        private IComms.GetMessageDelegate getMessageDelegate;
+        private LogMessageDelegate logMessageDelegate;
+        private GetMessageDelegate getMessageDelegate;
 
         /// <summary>
         /// True while the simulator replaced the protocol via SetMode(Simulation); Normal and
@@ -68,7 +67,7 @@ namespace WMComms
         {
             bool result = false;
 
-            IComms.IComms protocol;
+            IComms protocol;
             NetworkStatusEventArgs e;
 
             if (mode == CommsMode.Simulation)
@@ -151,7 +150,7 @@ namespace WMComms
 
         public virtual bool SetComPort(string portName)
         {
-            IComms.IComms protocol;
+            IComms protocol;
             bool result = false;
 
             protocol = this.activeProtocol;
@@ -181,7 +180,7 @@ namespace WMComms
         /// </summary>
         public virtual bool SetBaudRate(int baudRate)
         {
-            IComms.IComms protocol;
+            IComms protocol;
 
             protocol = this.activeProtocol;
             
@@ -198,7 +197,7 @@ namespace WMComms
         /// </summary>
         public virtual bool SetNetworkParity(ParitySetting setting)
         {
-            IComms.IComms protocol;
+            IComms protocol;
 
             protocol = this.activeProtocol;
             
@@ -234,7 +233,7 @@ namespace WMComms
         {
             if (this.activeProtocol == null || this.activeProtocolName != protocolName)
             {
-                IComms.IComms protocol;
+                IComms protocol;
                 
                 //Make sure all comms are stopped        
                 protocol = this.activeProtocol;
@@ -298,7 +297,7 @@ namespace WMComms
 
         public virtual void EnableComms()
         {
-            IComms.IComms protocol = this.activeProtocol;
+            IComms protocol = this.activeProtocol;
             if (protocol != null)
             {
                 protocol.EnableComms();
@@ -307,7 +306,7 @@ namespace WMComms
 
         public virtual void DisableComms()
         {
-            IComms.IComms protocol = this.activeProtocol;
+            IComms protocol = this.activeProtocol;
             if (protocol != null)
             {
                 protocol.DisableComms();
@@ -316,7 +315,7 @@ namespace WMComms
 
         public virtual void SetCommsRetryCounter(int retryCount)
         {
-            IComms.IComms protocol = this.activeProtocol;
+            IComms protocol = this.activeProtocol;
             if (protocol != null)
             {
                 protocol.SetCommsRetryCounter(retryCount);
@@ -325,7 +324,7 @@ namespace WMComms
         
         public virtual void SetActiveStarter(int Address)
         {
-            IComms.IComms protocol = this.activeProtocol;
+            IComms protocol = this.activeProtocol;
 
             if (protocol != null)
             {
@@ -335,7 +334,7 @@ namespace WMComms
 
         public virtual void ClearActiveStarter()
         {
-            IComms.IComms protocol = this.activeProtocol;
+            IComms protocol = this.activeProtocol;
 
             if (protocol != null)
             {
@@ -345,7 +344,7 @@ namespace WMComms
 
         public virtual void SendCommand(StarterCommand command, int Address)
         {
-            IComms.IComms protocol;
+            IComms protocol;
 
             protocol = this.activeProtocol;
 
@@ -357,7 +356,7 @@ namespace WMComms
 
         public virtual void SendGroupCommand(StarterCommand Command, List<int> Addresses)
         {
-            IComms.IComms protocol;
+            IComms protocol;
 
             protocol = this.activeProtocol;
 
@@ -369,7 +368,7 @@ namespace WMComms
 
         public virtual void DownloadParameters(WMDatabase.ParameterSet psTemplate, int StarterAddress, bool checkParamLimits)
         {
-            IComms.IComms protocol;
+            IComms protocol;
             
             protocol = this.activeProtocol;
             
@@ -381,7 +380,7 @@ namespace WMComms
         
         public virtual void CancelParamDownload()
         {
-            IComms.IComms protocol = this.activeProtocol;
+            IComms protocol = this.activeProtocol;
             if (protocol != null)
             {
                 protocol.CancelParamDownload();
@@ -390,7 +389,7 @@ namespace WMComms
 
         public virtual void UploadParameters(WMDatabase.ParameterSet ps, int StarterAddress)
         {
-            IComms.IComms protocol;
+            IComms protocol;
 
             protocol = this.activeProtocol;
             
@@ -402,7 +401,7 @@ namespace WMComms
 
         public virtual void UploadParameter(int parameterIndex, int parameterValue, string parameterName, int starterAddress)
         {
-            IComms.IComms protocol = this.activeProtocol;
+            IComms protocol = this.activeProtocol;
             if (protocol != null)
             {
                 protocol.UploadParameter(parameterIndex, parameterValue, parameterName, starterAddress);
@@ -411,7 +410,7 @@ namespace WMComms
 
         public virtual void DownloadParameter(int parameterIndex, int starterAddress, string parameterName)
         {
-            IComms.IComms protocol = this.activeProtocol;
+            IComms protocol = this.activeProtocol;
             if (protocol != null)
             {
                 protocol.DownloadParameter(parameterIndex, starterAddress, parameterName);
@@ -420,7 +419,7 @@ namespace WMComms
 
         public virtual void ReadRegisters(int starterAddress, int startingRegister, int registerCount)
         {
-            IComms.IComms protocol = this.activeProtocol;
+            IComms protocol = this.activeProtocol;
 
             if (protocol != null)
             {
@@ -430,7 +429,7 @@ namespace WMComms
 
         public virtual void ReadText(int starterAddress, int primaryAddressPntr, int supplementaryIndex, int startingRegister, int secondaryAddressPntr, System.Text.Encoding encoding)
         {
-            IComms.IComms protocol = this.activeProtocol;
+            IComms protocol = this.activeProtocol;
 
             if (protocol != null)
             {
@@ -441,7 +440,7 @@ namespace WMComms
 
         public virtual void CancelParamUpload()
         {
-            IComms.IComms protocol = this.activeProtocol;
+            IComms protocol = this.activeProtocol;
             if (protocol != null)
             {
                 protocol.CancelParamUpload();
@@ -450,7 +449,7 @@ namespace WMComms
 
         public virtual void StartNetSearch()
         {
-            IComms.IComms protocol;
+            IComms protocol;
 
             protocol = this.activeProtocol;
             
@@ -462,7 +461,7 @@ namespace WMComms
 
         public virtual void CancelNetSearch()
         {
-            IComms.IComms protocol;
+            IComms protocol;
 
             protocol = this.activeProtocol;
             
@@ -474,7 +473,7 @@ namespace WMComms
 
         public virtual void PollStarter(NetStarterInfo netStarterInfo)
         {
-            IComms.IComms protocol = this.activeProtocol;
+            IComms protocol = this.activeProtocol;
             if (protocol != null)
             {
                 protocol.PollStarter(netStarterInfo);
@@ -483,7 +482,7 @@ namespace WMComms
 
         public virtual void RemoveNetStarter(int address)
         {
-            IComms.IComms protocol = this.activeProtocol;
+            IComms protocol = this.activeProtocol;
             if (protocol != null)
             {
                 protocol.RemoveNetStarter(address);
@@ -492,7 +491,7 @@ namespace WMComms
 
         public virtual void UpdateSixWireFlag(int address, bool sixWireEnabled)
         {
-            IComms.IComms protocol = this.activeProtocol;
+            IComms protocol = this.activeProtocol;
             if (protocol != null)
             {
                 protocol.UpdateSixWireFlag(address, sixWireEnabled);
@@ -501,7 +500,7 @@ namespace WMComms
 
         public virtual bool IsStarterOnline(int address)
         {
-            IComms.IComms protocol;
+            IComms protocol;
             bool result = false;
             
             protocol = this.activeProtocol;
@@ -515,7 +514,7 @@ namespace WMComms
 
         public virtual void SimulateTrip(int address, int tripCode)
         {
-            IComms.IComms protocol = this.activeProtocol;
+            IComms protocol = this.activeProtocol;
 
             if (protocol != null)
             {
@@ -535,7 +534,7 @@ namespace WMComms
 
         public virtual void Shutdown()
         {
-            IComms.IComms protocol;
+            IComms protocol;
 
             protocol = this.activeProtocol;
             
@@ -549,21 +548,21 @@ namespace WMComms
 
         #region Events
 
-        public virtual event IComms.LiveDataHandler LiveDataEvent;
-        public virtual event IComms.NetSearchHandler NetSearchEvent;        
-        public virtual event IComms.ParameterDownloadHandler ParameterDownloadEvent;
-        public virtual event IComms.ParameterUploadHandler ParameterUploadEvent;
-        public virtual event IComms.SingleParameterUploadHandler SingleParameterUploadEvent;
-        public virtual event IComms.SingleParameterDownloadHandler SingleParameterDownloadEvent;        
-        public virtual event IComms.CommsErrorHandler CommsErrorEvent;
-        public virtual event IComms.StateChangeHandler StateChangeEvent;
-        public virtual event IComms.NetworkStatusHandler NetworkStatusEvent;        
-        public virtual event IComms.RegisterDataHandler RegisterDataEvent;
-        public virtual event IComms.ReadTextHandler ReadTextEvent;
+        public virtual event LiveDataHandler LiveDataEvent;
+        public virtual event NetSearchHandler NetSearchEvent;        
+        public virtual event ParameterDownloadHandler ParameterDownloadEvent;
+        public virtual event ParameterUploadHandler ParameterUploadEvent;
+        public virtual event SingleParameterUploadHandler SingleParameterUploadEvent;
+        public virtual event SingleParameterDownloadHandler SingleParameterDownloadEvent;        
+        public virtual event CommsErrorHandler CommsErrorEvent;
+        public virtual event StateChangeHandler StateChangeEvent;
+        public virtual event NetworkStatusHandler NetworkStatusEvent;        
+        public virtual event RegisterDataHandler RegisterDataEvent;
+        public virtual event ReadTextHandler ReadTextEvent;
 
         protected virtual void raise_LiveDataEvent(object sender, LiveDataEventArgs e)
         {
-            IComms.LiveDataHandler handler = this.LiveDataEvent;
+            LiveDataHandler handler = this.LiveDataEvent;
             if (handler != null)
             {
                 handler(sender, e);
@@ -572,7 +571,7 @@ namespace WMComms
 
         protected virtual void raise_NetSearchEvent(object sender, NetSearchEventArgs e)
         {
-            IComms.NetSearchHandler handler = this.NetSearchEvent;
+            NetSearchHandler handler = this.NetSearchEvent;
             if (handler != null)
             {
                 handler(sender, e);
@@ -581,7 +580,7 @@ namespace WMComms
 
         protected virtual void raise_ParameterDownloadEvent(object sender, ParamDownloadEventArgs e)
         {
-            IComms.ParameterDownloadHandler handler = this.ParameterDownloadEvent;
+            ParameterDownloadHandler handler = this.ParameterDownloadEvent;
             if (handler != null)
             {
                 handler(sender, e);
@@ -590,7 +589,7 @@ namespace WMComms
 
         protected virtual void raise_ParameterUploadEvent(object sender, ParamUploadEventArgs e)
         {
-            IComms.ParameterUploadHandler handler = this.ParameterUploadEvent;
+            ParameterUploadHandler handler = this.ParameterUploadEvent;
             if (handler != null)
             {
                 handler(sender, e);
@@ -599,7 +598,7 @@ namespace WMComms
 
         protected virtual void raise_SingleParameterUploadEvent(object sender, ParamUploadEventArgs e)
         {
-            IComms.SingleParameterUploadHandler handler = this.SingleParameterUploadEvent;
+            SingleParameterUploadHandler handler = this.SingleParameterUploadEvent;
             if (handler != null)
             {
                 handler(sender, e);
@@ -608,7 +607,7 @@ namespace WMComms
 
         protected virtual void raise_SingleParameterDownloadEvent(object sender, ParamDownloadEventArgs e)
         {
-            IComms.SingleParameterDownloadHandler handler = this.SingleParameterDownloadEvent;
+            SingleParameterDownloadHandler handler = this.SingleParameterDownloadEvent;
             if (handler != null)
             {
                 handler(sender, e);
@@ -617,7 +616,7 @@ namespace WMComms
 
         protected virtual void raise_CommsErrorEvent(object sender, CommsErrorEventArgs e)
         {
-            IComms.CommsErrorHandler handler = this.CommsErrorEvent;
+            CommsErrorHandler handler = this.CommsErrorEvent;
             if (handler != null)
             {
                 handler(sender, e);
@@ -626,7 +625,7 @@ namespace WMComms
 
         protected virtual void raise_StateChangeEvent(object sender, StarterStateChangeEventArgs e)
         {
-            IComms.StateChangeHandler handler = this.StateChangeEvent;
+            StateChangeHandler handler = this.StateChangeEvent;
             if (handler != null)
             {
                 handler(sender, e);
@@ -635,7 +634,7 @@ namespace WMComms
 
         protected virtual void raise_NetworkStatusEvent(object sender, NetworkStatusEventArgs e)
         {
-            IComms.NetworkStatusHandler handler = this.NetworkStatusEvent;
+            NetworkStatusHandler handler = this.NetworkStatusEvent;
             if (handler != null)
             {
                 handler(sender, e);
@@ -644,7 +643,7 @@ namespace WMComms
 
         protected virtual void raise_RegisterDataEvent(object sender, RegisterEventArgs e)
         {
-            IComms.RegisterDataHandler handler = this.RegisterDataEvent;
+            RegisterDataHandler handler = this.RegisterDataEvent;
             if (handler != null)
             {
                 handler(sender, e);
@@ -653,7 +652,7 @@ namespace WMComms
 
         protected virtual void raise_ReadTextEvent(object sender, ReadTextEventArgs e)
         {
-            IComms.ReadTextHandler handler = this.ReadTextEvent;
+            ReadTextHandler handler = this.ReadTextEvent;
             if (handler != null)
             {
                 handler(sender, e);
@@ -668,7 +667,7 @@ namespace WMComms
         {
             set
             {
-                IComms.IComms protocol = this.activeProtocol;
+                IComms protocol = this.activeProtocol;
                 if (protocol != null)
                 {
                     protocol.LogNetworkTraffic = value;

@@ -124,6 +124,15 @@ namespace WMComms
                 return (false);
         }
 
+        // reads exactly dataLength characters from com port - false if they do not arrive in time
+        public unsafe bool Read(byte* data, int dataLength)
+        {
+            if (this.comPort != null)
+                return (this.comPort.read(data, dataLength));
+            else
+                return (false);
+        }
+
         // determines if comport is open - returns true if open
         public bool IsPortOpen()
         {

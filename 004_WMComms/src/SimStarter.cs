@@ -138,6 +138,9 @@ namespace WMComms
                 case SoftStarter.StarterState.Stopped:
                     state = StarterStatus.Stopped;
                     break;
+                case SoftStarter.StarterState.Tripped:
+                    state = StarterStatus.Tripped;
+                    break;
                 default:
                     state = StarterStatus.Indeterminate;
                     break;

@@ -73,7 +73,12 @@ namespace WMDatabase
         StopTime = 1,
         CurrentLimit = 2,
         MotorFLC = 3,
-        RestartDelay = 4
+        RestartDelay = 4,
+        InitialCurrent = 5,
+        AP1AP2RampTime = 6,
+        SinglePhaseTrip = 7,
+        EndRampTime = 8,
+        FLC = MotorFLC
     }
 
     //*************************************

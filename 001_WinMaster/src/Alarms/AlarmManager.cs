@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
 using WinMaster.Utils;
-using IComms;
 using WMComms;
 
 namespace WinMaster.Alarms

@@ -24,7 +24,12 @@ namespace WMComms
         /// NoChange is not one of the three modes that SetMode's documentation names (online,
         /// offline, simulation).
         /// </summary>
-        NoChange
+        NoChange,
+        Error,
+        // Other spellings of the same modes used by the protocols and WinMaster
+        Standby = Online, CommsOnline = Online, RS_STANDBY = Online, PollingMode = Online,
+        Normal = Offline, CommsOffline = Offline, RS_NONE = Offline, SetupMode = Offline,
+        CommsError = Error, RS_ERROR = Error
     }
 
     /// <summary>
@@ -39,7 +44,12 @@ namespace WMComms
         NoParity,
         Even,
         Odd,
-        TenBit
+        TenBit,
+        // Other spellings of the same settings
+        None = NoParity, NONE = NoParity, ParityOFF = NoParity,
+        EVEN = Even, ParityEVEN = Even,
+        ODD = Odd, ParityODD = Odd,
+        ONE = TenBit, ParityMARK = TenBit
     }
 
     /// <summary>
@@ -63,7 +73,25 @@ namespace WMComms
         Programming,
         JogForward,
         JogReverse,
-        RestartDelay
+        RestartDelay,
+        Offline,
+        Ready,
+        QuickStarting,
+        Recovering,
+        Disabled,
+        // Other spellings of the same states
+        OffLine = Offline, OFFLINE = Offline, CS_OFFLINE = Offline,
+        Stopped = Ready, Off = Ready,
+        RUNNING_KICK = QuickStarting,
+        Resetting = Recovering, RESETTING = Recovering,
+        Indeterminate = Unknown, NO_SUCH_STARTER = Unknown,
+        Scanning = Connecting,
+        StandBy = Waiting,
+        STARTING = Starting, Rising = Starting, RUNNING_LIMITED = Starting,
+        RUNNING_FULL = Running, UP_TO_SPEED = Running, BypassRun = Running, OverloadLimit = Running,
+        STOPPING = Stopping, Decelerating = Stopping, Braking = Stopping, DCINJECTING = Stopping, StoppingMode1 = Stopping, StoppingMode2 = Stopping,
+        TRIPPED = Tripped, Faulted = Tripped,
+        ConfigurationAboutToStart = Programming
     }
 
     /// <summary>
@@ -79,7 +107,15 @@ namespace WMComms
         Stop,
         Reset,
         QuickStop,
-        ForceTrip
+        ForceTrip,
+        OverrideStarter,
+        RESET_LIVEPARAMS,
+        // Other spellings of the same commands
+        START = Start, RUN = Start, StartStarter = Start,
+        STOP = Stop, StopStarter = Stop,
+        RESET = Reset, ResetStarter = Reset,
+        QUICK_STOP = QuickStop, QUICKSTOP = QuickStop, Kickstart = QuickStop,
+        FORCE_TRIP = ForceTrip, Trip = ForceTrip, KlixonTrip = ForceTrip
     }
 
     /// <summary>
@@ -127,7 +163,12 @@ namespace WMComms
         StarterOffline,
         ConnectionFailure,
         CommandFailure,
-        IncompatibleStarter
+        IncompatibleStarter,
+        // Other spellings of the same errors
+        NONE = SerialPort, Rfl0001 = SerialPort, CE_COMPORT = SerialPort, CommsWarning = SerialPort,
+        STARTER_ERROR = StarterOffline, Wmc0014 = StarterOffline, StatusMessage = StarterOffline,
+        CommsTimeout = ConnectionFailure,
+        CommsError = CommandFailure, CE_COMMS_ACTION = CommandFailure
     }
 
     /// <summary>
@@ -141,7 +182,10 @@ namespace WMComms
         /// reordered.
         /// </summary>
         ShowMessageBox = 0,
-        LogOnly = 1
+        LogOnly = 1,
+        // Other spellings of the same outputs
+        AlertBox = ShowMessageBox, CO_DIALOGBOX = ShowMessageBox, COMPORT = ShowMessageBox, CommsMsgBox = ShowMessageBox,
+        CO_LOGFILE = LogOnly
     }
 
 

@@ -7,12 +7,10 @@ using System.IO.Ports;
 using System.Threading;
 using System.Data;
 using WMDatabase;
-using IComms;
-using StarterEngine;
 
 namespace WMComms.APBinary
 {
-    internal partial class ZenleDorBinary : IComms.IComms
+    internal partial class ZenleDorBinary : IComms
     {
         #region Fields
         //Comms Interface
@@ -266,7 +264,7 @@ namespace WMComms.APBinary
         /// Only queues the command; the worker thread sends it. A later call before it is sent
         /// overwrites the pending command.
         /// </summary>
-        public virtual void SendCommand( IComms.StarterCommand command, int Address)
+        public virtual void SendCommand( StarterCommand command, int Address)
         {
             //Send  the given command to the Active Starter
         

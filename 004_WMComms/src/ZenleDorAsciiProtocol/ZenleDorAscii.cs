@@ -5,12 +5,11 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
-using IComms;
 using WMDatabase;
 
 namespace WMComms.ZenleDorAsciiProtocol
 {
-  internal partial class ZenleDorASCII : IComms.IComms
+  internal partial class ZenleDorASCII : IComms
   {
     internal ZenleDorASCII()
     {
@@ -156,24 +155,24 @@ namespace WMComms.ZenleDorAsciiProtocol
     /// <param name="setting"></param>
     /// <returns></returns>
     [return: MarshalAs(UnmanagedType.U1)]
-    public virtual bool SetNetworkParity(IComms.ParitySetting setting)
+    public virtual bool SetNetworkParity(ParitySetting setting)
     {
       // A setting not listed here keeps the previous parity and stop bit values.
       switch (setting)
       {
-        case IComms.ParitySetting.NONE:
+        case ParitySetting.NONE:
           parity = 0; //No Parity
           stopBits = 2; //Two Stop Bits
           break;
-        case IComms.ParitySetting.ODD:
+        case ParitySetting.ODD:
           parity = 2; //Odd Parity
           stopBits = 0; //One Stop Bit
           break;
-        case IComms.ParitySetting.EVEN:
+        case ParitySetting.EVEN:
           parity = 1; //Even Parity
           stopBits = 0; //One Stop Bit
           break;
-        case IComms.ParitySetting.ONE:
+        case ParitySetting.ONE:
           parity = 0; //No Parity
           stopBits = 0; //One Stop Bit
           break;
