@@ -241,7 +241,7 @@ namespace WinMaster
             {
                 switch (alarmTrigsDialog.TriggerType)
                 {
-                    case WinMaster.Alarms.AlarmTriggerType.StarterTrip:
+                    case WinMaster.Alarms.AlarmTriggerType.IndividualTrip:
                         SetupStarterTripAlarm();
                         break;
                     case WinMaster.Alarms.AlarmTriggerType.NetworkError:
@@ -362,7 +362,7 @@ namespace WinMaster
                 Alarm alarm = alarmList[listBoxAlarms.SelectedIndex];
                 switch (alarm.Trigger.TriggerType)
                 {
-                    case WinMaster.Alarms.AlarmTriggerType.StarterTrip:
+                    case WinMaster.Alarms.AlarmTriggerType.IndividualTrip:
                         EditStarterTripAlarm(alarm);
                         break;
                     case WinMaster.Alarms.AlarmTriggerType.NetworkError:

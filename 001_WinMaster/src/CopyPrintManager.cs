@@ -121,7 +121,7 @@ namespace WinMaster
                     // position for the FLC check.
                     if (!parameterRecord.Hidden)
                     {
-                        if (parameterRecord.Units != (int)WMDatabase.Units.Text)
+                        if (parameterRecord.Units != WMDatabase.ParamUnits.OPTION_TEXT)
                         {
                             // Check if it's an FLC variable
                             bool isFLCParameter = false;
@@ -157,8 +157,8 @@ namespace WinMaster
                             {
                                 // Minutes and Time settings are both formatted by GetTimeText,
                                 // which chooses the layout from the unit.
-                                case (int)WMDatabase.Units.Minutes:
-                                case (int)WMDatabase.Units.Time:
+                                case WMDatabase.ParamUnits.MINUTES:
+                                case WMDatabase.ParamUnits.HOURS_MINS:
                                     text += "[ " + parameterRecord.Number + " ] " + parameterRecord.NameTranslations[languageIndex] + " [ " + GetTimeText(parameterRecord.Setting, parameterRecord.Units) + " ] " + DatabaseManager.GetUnitText(parameterRecord.Units) + Environment.NewLine;
                                     break;
 
@@ -237,7 +237,7 @@ namespace WinMaster
             int hrs, totalSecs, remSecs, remMins;
             DateTime dtms, dthm;
 
-            if (units == (int)WMDatabase.Units.Time)
+            if (units == WMDatabase.ParamUnits.HOURS_MINS)
             {
                     // Do hh:mm
                     remMins = value / 60;
@@ -247,7 +247,7 @@ namespace WinMaster
                     DateTime hhmm = new DateTime(2007, 1, 1, 0, remMins, remSecs);
                     text = hhmm.ToString("hh:mm");
             }
-            else if (units == (int)WMDatabase.Units.Minutes)
+            else if (units == WMDatabase.ParamUnits.MINUTES)
             {
                 // Values of 3600 seconds and above are shown as hours and minutes, and the
                 // leftover seconds are dropped. For example, 3725 gives hrs 1, remMins 2, remSecs

@@ -1642,19 +1642,19 @@ namespace WinMaster
             {
                 switch (paramID)
                 {
-                    case RegisteredParameterID.startTime:
+                    case RegisteredParameterID.StartTime:
                         paramValue = SimStarterDefaults.StartTime;
                         break;
 
-                    case RegisteredParameterID.stopTime:
+                    case RegisteredParameterID.StopTime:
                         paramValue = SimStarterDefaults.StopTime;
                         break;
 
-                    case RegisteredParameterID.currentLimit:
+                    case RegisteredParameterID.CurrentLimit:
                         paramValue = SimStarterDefaults.CurrentLimit;
                         break;
 
-                    case RegisteredParameterID.fullLoadCurrent:
+                    case RegisteredParameterID.MotorFLC:
 
                         ModelRecord[] mRecords = pr.ModelRecords;
 
@@ -1665,7 +1665,7 @@ namespace WinMaster
                         }
                         break;
 
-                    case RegisteredParameterID.restartDelay:
+                    case RegisteredParameterID.RestartDelay:
                         paramValue = SimStarterDefaults.RestartDelay;
                         break;
                 }

@@ -185,11 +185,11 @@ namespace WinMaster
 			string protocol;
 
 			// Determine default protocol
-			protocol = wmSettings.GetStringSetting(WinMasterSetting.DefaultProtocol);
+			protocol = wmSettings.GetStringSetting(WinMasterSetting.Protocol);
 			// This combined setting names no single protocol, so the failover protocol setting is
 			// shown in its place.
 			if(protocol == "AP Binary or AP ASCII") 
-				protocol = wmSettings.GetStringSetting(WinMasterSetting.DefaultFailoverProtocol);
+				protocol = wmSettings.GetStringSetting(WinMasterSetting.ZenleDorProtocol);
 
 			// A null result from either setting falls back to the localized "not set" text.
 			if(protocol == null)
@@ -645,9 +645,9 @@ namespace WinMaster
             {
                 try
                 {
-                    // The finally block makes sure base.Dispose still runs when ReleaseResources
+                    // The finally block makes sure base.Dispose still runs when DisposeComponents
                     // throws.
-                    ReleaseResources();
+                    DisposeComponents();
                 }
                 finally
                 {

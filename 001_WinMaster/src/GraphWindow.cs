@@ -8,7 +8,7 @@ namespace WinMaster
     using System.Threading;
     using System.Windows.Forms;
     using WinMaster.Graphs;
-    using IComms;
+    using WMComms;
 
     public class GraphWindow : Form
     {

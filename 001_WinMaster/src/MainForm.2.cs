@@ -8,7 +8,6 @@ namespace WinMaster
 	using System.Reflection;
 
     using WinMaster.Graphs;
-    using WinMaster.Properties;
 
     using WMComms;
 	using WMDatabase;
@@ -196,15 +195,16 @@ namespace WinMaster
             {
                 // Loads WMComms.dll from the executable's folder and scans every type. Each public
                 // type that implements IComms is instantiated, so if several exist, the last one
-                // found becomes the comms controller.
-                types = Assembly.LoadFile(filename).GetTypes();
+                // found becomes the comms controller. LoadFrom gives the copy WinMaster itself was
+                // built against, so its IComms is the one tested below.
+                types = Assembly.LoadFrom(filename).GetTypes();
 
                 for (i=0; i < types.Length; i++)
                 {
                     assemblyType = types[i];
 
-                    // is this class public?
-                    if (assemblyType.IsPublic)
+                    // is this class public? (IComms itself is public too, but no class)
+                    if (assemblyType.IsPublic && assemblyType.IsClass)
                     {
                         // does the class implement the IComms interface
 
@@ -607,19 +607,19 @@ namespace WinMaster
             {
                 // try next protocol
 
-                if (wmSettings.GetStringSetting(WinMasterSetting.APProtocol) == "AP Binary")
+                if (wmSettings.GetStringSetting(WinMasterSetting.ZenleDorProtocol) == "AP Binary")
                 {
                     StatusLog.LogStatus(DatabaseManager.GetString("log_change_protocol") + " AP ASCII");
 
-                    wmSettings.SetStringSetting(WinMasterSetting.APProtocol, "AP ASCII");
+                    wmSettings.SetStringSetting(WinMasterSetting.ZenleDorProtocol, "AP ASCII");
 
                     this.RestartNetwork();
                 }
-                else if (wmSettings.GetStringSetting(WinMasterSetting.APProtocol) == "AP ASCII")
+                else if (wmSettings.GetStringSetting(WinMasterSetting.ZenleDorProtocol) == "AP ASCII")
                 {
                     StatusLog.LogStatus(DatabaseManager.GetString("log_change_protocol") + " AP Binary");
 
-                    wmSettings.SetStringSetting(WinMasterSetting.APProtocol, "AP Binary");
+                    wmSettings.SetStringSetting(WinMasterSetting.ZenleDorProtocol, "AP Binary");
 
                     this.RestartNetwork();
                 }

@@ -17,13 +17,13 @@ namespace WinMaster
             // placeholder.
             if (databaseManager.StarterGroupNames.Length >= 30)
             {
-                String message = WMDatabase.DatabaseManager.GetString("mb_create_group_fail");
+                String message = DatabaseManager.GetString("mb_create_group_fail");
                 message = message.Replace("[nn]", 30.ToString());
                 WinMasterMessage.ShowWarning(message);
             }
             else
             {
-                WMDatabase.StarterGroupRecord groupRecord = databaseManager.CreateStarterGroupRecord();
+                StarterGroupRecord groupRecord = databaseManager.CreateStarterGroupRecord();
 
                 if (groupRecord != null)
                 {
@@ -35,7 +35,7 @@ namespace WinMaster
 
                     if (groupRecord.Starters != null)
                     {
-                        foreach (WMDatabase.StarterRecord sr in groupRecord.Starters)
+                        foreach (StarterRecord sr in groupRecord.Starters)
                         {
                             // Only comms-enabled starters in the new group are polled. Disabled
                             // ones get a tree node but are never handed to comms.
@@ -87,7 +87,7 @@ namespace WinMaster
 
                         string groupName = selectedNode.Text;
 
-                        WMDatabase.StarterGroupRecord gr = databaseManager.GetStarterGroupRecord(groupName);
+                        StarterGroupRecord gr = databaseManager.GetStarterGroupRecord(groupName);
 
                         // The enable and disable entries in the context menu and the main menu are
                         // kept as opposites, so only the action that changes the state is offered.
@@ -115,7 +115,7 @@ namespace WinMaster
                     {
                         string starterName = treeViewManager.SelectedStarterName;
                         string groupName = treeViewManager.SelectedGroupName;
-                        WMDatabase.StarterRecord sr = databaseManager.GetStarterRecord(starterName, groupName);
+                        StarterRecord sr = databaseManager.GetStarterRecord(starterName, groupName);
                         treeViewStarters.ContextMenuStrip = contextMenuStripStarters;
                         EnableStarterMenuItems(sr);
                     }
@@ -133,7 +133,7 @@ namespace WinMaster
             {                                
                 string starterName = treeViewManager.SelectedStarterName;
                 string groupName = treeViewManager.SelectedGroupName;
-                WMDatabase.StarterRecord sr = databaseManager.GetStarterRecord(starterName, groupName);
+                StarterRecord sr = databaseManager.GetStarterRecord(starterName, groupName);
                 parameterPanel.SetStarter(sr, groupName);
 
                 this.SelectParametersPanel();
@@ -160,7 +160,7 @@ namespace WinMaster
         {
             String starterName = treeViewManager.SelectedStarterName;
             String groupName = treeViewManager.SelectedGroupName;
-            WMDatabase.StarterRecord sr = databaseManager.GetStarterRecord(starterName, groupName);
+            StarterRecord sr = databaseManager.GetStarterRecord(starterName, groupName);
 
             if (sr != null)
             {
@@ -184,8 +184,8 @@ namespace WinMaster
                 // Retrieve starter information                
                 String starterName = e.Node.Text;
                 String groupName = e.Node.Parent.Text;
-                WMDatabase.StarterGroupRecord gr = databaseManager.GetStarterGroupRecord(groupName);
-                WMDatabase.StarterRecord sr = databaseManager.GetStarterRecord(starterName, groupName);
+                StarterGroupRecord gr = databaseManager.GetStarterGroupRecord(groupName);
+                StarterRecord sr = databaseManager.GetStarterRecord(starterName, groupName);
 
                 // Update starter information panel               
                 starterInfoPanel.SetStarterInfo(databaseManager.GetProductImage(sr.ProductTypeCode), sr);
@@ -194,7 +194,7 @@ namespace WinMaster
                                                
                 // Group commands are offered only outside normal mode, and stay off in normal
                 // mode.
-                if (this.OperatingState != OperatingMode.Normal)
+                if (this.OperatingState != OperatingStates.Offline)
                 {
                     this.TryEnableGroupCommandMenuItems();                  
                 }
@@ -236,7 +236,7 @@ namespace WinMaster
                     DisableStarterOnlineMenuItems(sr, false);                                      
                 }
 
-                if (this.OperatingState != OperatingMode.Normal) // Manages which starter is currently displayed on the comms simulator watchpanel.           
+                if (this.OperatingState != OperatingStates.Offline) // Manages which starter is currently displayed on the comms simulator watchpanel.           
                 {
                     if (sr.CommsEnabled == false)
                     {
@@ -315,7 +315,7 @@ namespace WinMaster
                 {
                     if(gr.Starters.Length > 0)
                     {
-                        if (this.OperatingState != OperatingMode.Normal)
+                        if (this.OperatingState != OperatingStates.Offline)
                         {
                             this.TryEnableGroupCommandMenuItems();                         
                         }   
@@ -351,7 +351,7 @@ namespace WinMaster
 
         private void OnSavePrimaryParamSet(String GroupName, String StarterName, WMDatabase.ParameterSet psToUpdate, int changedGroupIndex)
         {
-            WMDatabase.StarterRecord sRecord = databaseManager.GetStarterRecord(StarterName, GroupName);
+            StarterRecord sRecord = databaseManager.GetStarterRecord(StarterName, GroupName);
             WMDatabase.ParameterSet oldParamSet = sRecord.GetPrimaryParamSet();
             WMDatabase.ParamGroupRecord prg = psToUpdate.ParameterGroups[changedGroupIndex];
             int arrayPos = 0;
@@ -467,13 +467,13 @@ namespace WinMaster
             String starterName = treeViewManager.SelectedStarterName;
             String groupName = treeViewManager.SelectedGroupName;
 
-            String message = WMDatabase.DatabaseManager.GetString("mb_delete_starter_confirm");
+            String message = DatabaseManager.GetString("mb_delete_starter_confirm");
             message = message.Replace("[ss]", starterName);
             message = message.Replace("[gg]", groupName);
 
             if (WinMasterMessage.ShowWarningYesNo(message) == DialogResult.Yes)
             {
-                WMDatabase.StarterRecord sRecord = databaseManager.GetStarterRecord(starterName, groupName);
+                StarterRecord sRecord = databaseManager.GetStarterRecord(starterName, groupName);
 
                 // Only comms-enabled starters are registered with comms, so only they need
                 // removing.
@@ -492,18 +492,18 @@ namespace WinMaster
         private void deleteGroupMenuItem_Click(object sender, EventArgs e)
         {
             String groupName = treeViewManager.SelectedGroupName;
-            String message = WMDatabase.DatabaseManager.GetString("mb_delete_group_confirm");
+            String message = DatabaseManager.GetString("mb_delete_group_confirm");
             message = message.Replace("[gg]", groupName);
           
             if (WinMasterMessage.ShowWarningYesNo(message) == DialogResult.Yes)
             {
                 // Every enabled starter in the group is removed from comms before the group record
                 // is deleted, so no polling is left pointing at deleted records.
-                WMDatabase.StarterRecord[] starters = databaseManager.GetStarterGroupRecord(groupName).Starters;
+                StarterRecord[] starters = databaseManager.GetStarterGroupRecord(groupName).Starters;
 
                 for (int i = 0; i < starters.Length; i++)
                 {
-                    WMDatabase.StarterRecord sRecord = starters[i];
+                    StarterRecord sRecord = starters[i];
 
                     if (sRecord.CommsEnabled == true)
                     {
@@ -534,16 +534,16 @@ namespace WinMaster
         private void createGroupParamSetMenuItem_Click(object sender, EventArgs e)
         {
             String groupName = treeViewManager.SelectedGroupName; // get the currently selected group
-            WMDatabase.StarterGroupRecord sgr = databaseManager.GetStarterGroupRecord(groupName); // get the starter group record       
+            StarterGroupRecord sgr = databaseManager.GetStarterGroupRecord(groupName); // get the starter group record       
             CreateParamSetDialog createParam = new CreateParamSetDialog(DatabaseManager.ProductRecords, sgr);// Create an instance of the create param set dialog class and pass it the group record
             
             if (createParam.ShowDialog() == DialogResult.OK)
             {       
                 if (createParam.AddToAllStarters == true)
                 {
-                    WMDatabase.StarterRecord[] starters = sgr.Starters;
+                    StarterRecord[] starters = sgr.Starters;
 
-                    foreach (WMDatabase.StarterRecord sr in starters)
+                    foreach (StarterRecord sr in starters)
                     {
                         // "Add to all" applies the new set only to starters whose product code and
                         // parameter-set version both match the set. Other starters in the group
@@ -574,7 +574,7 @@ namespace WinMaster
         {
             string groupName = treeViewManager.SelectedGroupName;
             string starterName = treeViewManager.SelectedStarterName;
-            WMDatabase.StarterRecord sr = databaseManager.GetStarterRecord(starterName, groupName);                            
+            StarterRecord sr = databaseManager.GetStarterRecord(starterName, groupName);                            
 
             if (sr.SupportsParameters == true)
             {
@@ -729,7 +729,7 @@ namespace WinMaster
         {
             String groupName = treeViewManager.SelectedGroupName;
             String starterName = treeViewManager.SelectedStarterName;
-            WMDatabase.StarterRecord selectedStarter = databaseManager.GetStarterRecord(starterName, groupName);
+            StarterRecord selectedStarter = databaseManager.GetStarterRecord(starterName, groupName);
 
             WMDatabase.ProductRecord product = null;
             foreach (WMDatabase.ProductRecord pr in DatabaseManager.ProductRecords)
@@ -869,7 +869,7 @@ namespace WinMaster
                 // name.
                 databaseManager.UpdateStarterRecord(groupName, selectedStarter, starterName);
                           
-                WMDatabase.StarterRecord updatedStarter = databaseManager.GetStarterRecord(selectedStarter.StarterName, groupName);
+                StarterRecord updatedStarter = databaseManager.GetStarterRecord(selectedStarter.StarterName, groupName);
 
                 starterInfoPanel.SetStarterInfo(databaseManager.GetProductImage(updatedStarter.ProductTypeCode), updatedStarter);
 
@@ -884,7 +884,7 @@ namespace WinMaster
 
                 bool isOnline = false;
 
-                if (this.OperatingState != OperatingMode.Normal)
+                if (this.OperatingState != OperatingStates.Offline)
                 {
                     if (!commsController.IsStarterOnline(updatedStarter.StarterAddress))
                     {
@@ -950,9 +950,9 @@ namespace WinMaster
                     // state.
                     treeViewManager.AddStarterNode(csd.NewStarter.StarterName, groupName, StarterNodeState.Offline); // Always add as offline now.
                     
-                    if (this.OperatingState != OperatingMode.Normal)
+                    if (this.OperatingState != OperatingStates.Offline)
                     {                       
-                        WMDatabase.StarterRecord sr = databaseManager.GetStarterRecord(csd.NewStarter.StarterName, groupName);
+                        StarterRecord sr = databaseManager.GetStarterRecord(csd.NewStarter.StarterName, groupName);
                         WMComms.NetStarterInfo nsi = new WMComms.NetStarterInfo(sr.StarterAddress, sr.ProductTypeCode, databaseManager.GetModelIndex(sr.StarterAddress),
                                    sr.GetPrimaryParamSet(), sr.OverrideDetectedParamRev, sr.SixWireEnabled);
 
@@ -965,7 +965,7 @@ namespace WinMaster
         private void netSearchMenuItem_Click(object sender, EventArgs e)
         {
             // Net search can only be carried out when in online mode.
-            if (this.OperatingState == OperatingMode.Normal)           
+            if (this.OperatingState == OperatingStates.Offline)           
             {
                 WinMasterMessage.ShowWarning(DatabaseManager.GetString("mb_online_sim_mssg"));
                 return;
@@ -1016,7 +1016,7 @@ namespace WinMaster
             return databaseManager.StarterGroupNames;
         }
 
-        private bool SaveStarterRequest(WMDatabase.StarterRecord sr, String groupName, bool lastStarter)
+        private bool SaveStarterRequest(StarterRecord sr, String groupName, bool lastStarter)
         {
             bool ret = false;
 
@@ -1034,7 +1034,7 @@ namespace WinMaster
             return ret;
         }       
 
-        private void AddTreeStarterOnUIThread(WMDatabase.StarterRecord sr, String groupName, bool lastStarter)
+        private void AddTreeStarterOnUIThread(StarterRecord sr, String groupName, bool lastStarter)
         {            
             // Only the last starter of a net search gets auto-selected, so the tree selection
             // doesn't jump once per starter that is found.
@@ -1058,13 +1058,13 @@ namespace WinMaster
             // from the net-search thread.
             if (databaseManager.StarterGroupNames.Length >= 30)
             {
-                String message = WMDatabase.DatabaseManager.GetString("mb_create_group_fail");
+                String message = DatabaseManager.GetString("mb_create_group_fail");
                 message = message.Replace("[nn]", 30.ToString());
                 WinMasterMessage.ShowWarning(message);
             }
             else
             {
-                WMDatabase.StarterGroupRecord groupRecord = databaseManager.CreateStarterGroupRecord(groupName);
+                StarterGroupRecord groupRecord = databaseManager.CreateStarterGroupRecord(groupName);
 
                 if (groupRecord != null)
                 {

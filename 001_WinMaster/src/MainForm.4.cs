@@ -81,8 +81,8 @@ namespace WinMaster
         /// </summary>
         private void settingsToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            IList<string> portsAvailable;
-            IList<string> baudRates;
+            string[] portsAvailable;
+            int[] baudRates;
             List<String> protocols;
             List<String> allProtocols;
 
@@ -122,24 +122,24 @@ namespace WinMaster
             }
 
             NetworkSettingsDialog settings = new NetworkSettingsDialog(portsAvailable, baudRates, protocols);
-            settings.SetInitialPort(this.wmSettings.GetStringSetting(WinMasterSetting.ComPortString));
-            settings.SetInitialBaudRate(this.wmSettings.GetStringSetting(WinMasterSetting.BaudRateString));
-            string protocol_setting = this.wmSettings.GetStringSetting(WinMasterSetting.CommsProtocolString);
+            settings.SetInitialPort(this.wmSettings.GetStringSetting(WinMasterSetting.ComPort));
+            settings.SetInitialBaudRate(this.wmSettings.GetStringSetting(WinMasterSetting.BaudRate));
+            string protocol_setting = this.wmSettings.GetStringSetting(WinMasterSetting.Protocol);
             settings.SetInitialProtocol(protocol_setting);
 
             // Parity falls back to None when it has never been saved.
-            if (this.wmSettings.DoesIntegerSettingExist(WinMasterSetting.ParitySettingInt) == true)
-                settings.SetInitialParity((ParitySetting)this.wmSettings.GetIntegerSetting(WinMasterSetting.ParitySettingInt));
+            if (this.wmSettings.DoesIntegerSettingExist(WinMasterSetting.Parity) == true)
+                settings.SetInitialParity((ParitySetting)this.wmSettings.GetIntegerSetting(WinMasterSetting.Parity));
             else
                 settings.SetInitialParity(ParitySetting.None);
 
             if (settings.ShowDialog() == DialogResult.OK)
             {
                 //save dialog settings
-                this.wmSettings.SetStringSetting(WinMasterSetting.ComPortString, settings.SelectedPort);
+                this.wmSettings.SetStringSetting(WinMasterSetting.ComPort, settings.SelectedPort);
                 // The baud rate is stored as an integer under BaudRateString. ChangeMode checks it
                 // with DoesIntegerSettingExist, so the two must stay as integers.
-                this.wmSettings.SetIntegerSetting(WinMasterSetting.BaudRateString, settings.SelectedBaudRate);
+                this.wmSettings.SetIntegerSetting(WinMasterSetting.BaudRate, settings.SelectedBaudRate);
 
                 //There exists the possibility that AP Binary or AP ASCII hide choices will be selected
                 //Therefore we need to see what protocols are actually available. The picked selection
@@ -152,18 +152,18 @@ namespace WinMaster
                     if (hasAPASCII)
                     {
                         if (hasAPBinary)
-                            this.wmSettings.SetStringSetting(WinMasterSetting.DetectProtocolString, "AP Binary");
+                            this.wmSettings.SetStringSetting(WinMasterSetting.ZenleDorProtocol, "AP Binary");
                         else
-                            this.wmSettings.SetStringSetting(WinMasterSetting.DetectProtocolString, "AP ASCII");
+                            this.wmSettings.SetStringSetting(WinMasterSetting.ZenleDorProtocol, "AP ASCII");
                     }
                     else
-                        this.wmSettings.SetStringSetting(WinMasterSetting.DetectProtocolString, "AP Binary");
+                        this.wmSettings.SetStringSetting(WinMasterSetting.ZenleDorProtocol, "AP Binary");
                 }
 
                 // This stores the dialog's label, which may be the combined entry rather than a
                 // protocol the controller knows.
-                this.wmSettings.SetStringSetting(WinMasterSetting.CommsProtocolString, settings.SelectedProtocol);
-                this.wmSettings.SetIntegerSetting(WinMasterSetting.ParitySettingInt, (int)settings.SelectedParity);
+                this.wmSettings.SetStringSetting(WinMasterSetting.Protocol, settings.SelectedProtocol);
+                this.wmSettings.SetIntegerSetting(WinMasterSetting.Parity, (int)settings.SelectedParity);
 
                 //update the panel to reflect the change
                 this.UpdatePanelProtocol();
@@ -250,12 +250,12 @@ namespace WinMaster
                     {
                         if (commsController != null)
                         {
-                            string protocol = wmSettings.GetStringSetting(WinMasterSetting.CommsProtocolString);
+                            string protocol = wmSettings.GetStringSetting(WinMasterSetting.Protocol);
                             // With the combined label, the concrete protocol chosen in the
                             // settings dialog is used, and detection is flagged as active.
                             if (protocol == "AP Binary or AP ASCII")
                             {
-                                protocol = wmSettings.GetStringSetting(WinMasterSetting.DetectProtocolString);
+                                protocol = wmSettings.GetStringSetting(WinMasterSetting.ZenleDorProtocol);
                                 this.protocolDetectActive = true;
                             }
                             // A null protocol means none was ever saved, or a detected one was
@@ -280,27 +280,27 @@ namespace WinMaster
                                  if (protoInList)
                                  {
                                      this.commsController.SetProtocol(protocol);
-                                     this.StatusLog.LogStatus(
+                                     StatusLog.LogStatus(
                                      DatabaseManager.GetString("log_protocol_set_to") +
                                      " " +
                                      protocol);
                                      // A port and a baud rate are both required. Each missing one
                                      // stops the switch to online with its own warning.
-                                     string strSettingPort = wmSettings.GetStringSetting(WinMasterSetting.ComPortString);
+                                     string strSettingPort = wmSettings.GetStringSetting(WinMasterSetting.ComPort);
                                      if (strSettingPort != null)
                                     {
                                         commsController.SetComPort(strSettingPort);
-                                        if (wmSettings.DoesIntegerSettingExist(WinMasterSetting.BaudRateString) == true)
+                                        if (wmSettings.DoesIntegerSettingExist(WinMasterSetting.BaudRate) == true)
                                         {
-                                            commsController.SetBaudRate(wmSettings.GetIntegerSetting(WinMasterSetting.BaudRateString));
+                                            commsController.SetBaudRate(wmSettings.GetIntegerSetting(WinMasterSetting.BaudRate));
 
                                             // A missing parity is saved as None, so the read on
                                             // the next line always finds a value.
-                                            if (!wmSettings.DoesIntegerSettingExist(WinMasterSetting.ParitySettingInt))
-                                                wmSettings.SetIntegerSetting(WinMasterSetting.ParitySettingInt, (int)ParitySetting.None);
+                                            if (!wmSettings.DoesIntegerSettingExist(WinMasterSetting.Parity))
+                                                wmSettings.SetIntegerSetting(WinMasterSetting.Parity, (int)ParitySetting.None);
 
-                                            commsController.SetNetworkParity((ParitySetting)wmSettings.GetIntegerSetting(WinMasterSetting.ParitySettingInt));
-                                            commsController.LogNetworkTraffic = wmSettings.GetBinarySetting(WinMasterSetting.EnableNetworkLogging);
+                                            commsController.SetNetworkParity((ParitySetting)wmSettings.GetIntegerSetting(WinMasterSetting.Parity));
+                                            commsController.LogNetworkTraffic = wmSettings.GetBinarySetting(WinMasterSetting.LogNetworkTraffic);
                                             // The mode changes last, so protocol, port, baud rate,
                                             // parity and logging are all set before the link
                                             // starts.
@@ -370,7 +370,7 @@ namespace WinMaster
         /// </summary>
         private void RestartNetwork()
         {
-            this.StatusLog.LogStatus(DatabaseManager.GetString("log_network_restart"));
+            StatusLog.LogStatus(DatabaseManager.GetString("log_network_restart"));
             // Only the offline switch happens here. The flag marks that this offline change is
             // part of a restart.
             this.restartActive = true;
@@ -391,7 +391,7 @@ namespace WinMaster
             // The options dialog can change the logging setting, so it is copied to the controller
             // after the dialog closes.
             if(this.commsController != null)
-                commsController.LogNetworkTraffic = wmSettings.GetBinarySetting(WinMasterSetting.EnableNetworkLogging);
+                commsController.LogNetworkTraffic = wmSettings.GetBinarySetting(WinMasterSetting.LogNetworkTraffic);
         }
         #region WinMaster exit code
 
@@ -430,7 +430,7 @@ namespace WinMaster
 
             // Database files are released so another running instance can use them.
             this.databaseManager.WinMasterClosing();	// we need to do this if we allow multiple running iso we can release any files
-            this.StatusLog.SaveLogFile();
+            StatusLog.SaveLogFile();
         }
 
         #region Starter Tree view menus code 
@@ -1083,7 +1083,7 @@ namespace WinMaster
             }
             // With minimize to tray on, a minimized window is removed from the taskbar, and only
             // the tray icon can restore it.
-            if(this.wmSettings.GetBinarySetting(WinMasterSetting.MinimizeToTrayBool) == minimizeToTray)
+            if(this.wmSettings.GetBinarySetting(WinMasterSetting.MinToSysTray) == minimizeToTray)
             {
                 if (this.WindowState == FormWindowState.Minimized)
                 {
@@ -1130,7 +1130,7 @@ namespace WinMaster
         {
             // A logging change reaches a running comms controller immediately, not just the saved
             // setting.
-            if(setting == WinMasterSetting.EnableNetworkLogging)
+            if(setting == WinMasterSetting.LogNetworkTraffic)
             {
                 if (this.commsController != null)
                     commsController.LogNetworkTraffic = value;
@@ -1155,7 +1155,7 @@ namespace WinMaster
 
             // A language change reloads the interface text and redraws the parameters, which may
             // contain characters specific to the language.
-            if(setting == WinMasterSetting.PreferredLanguage)
+            if(setting == WinMasterSetting.LanguageCulture)
             {
                 SetApplicationText();
 

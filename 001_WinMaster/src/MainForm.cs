@@ -6,22 +6,18 @@ using System.Threading;
 using WinMaster.Control;
 using WinMaster.Security;
 using WinMaster.Alarms;
-using WinMaster.Datalogger;
 using WinMaster.Database;
-using WinMaster.Comms.ComPort;
 using WinMaster.Graphs;
 using WMComms;
 using Microsoft.Win32;
 using System.Collections.Generic;
 using System.Globalization;
-using WinMaster.Util;
 using WinMaster.UI;
 
 namespace WinMaster
 {
     public partial class MainForm : System.Windows.Forms.Form
     {
-        private enum OperatingStates {Simulation, Offline, Online};
         private OperatingStates OperatingState;
 
         private bool restartActive=false;
@@ -43,7 +39,7 @@ namespace WinMaster
         private ParamSetManager paramSetManager;
         private int lastSelectedAddress;
 
-        Settings wmSettings;
+        Settings wmSettings = new Settings();
         private System.Windows.Forms.SplitContainer splitContainerMain;
         private System.Windows.Forms.SplitContainer splitContainerStarters;
         private System.Windows.Forms.SplitContainer splitContainerBody;
@@ -275,7 +271,7 @@ namespace WinMaster
                 updateLogDelegate = new UpdateLogDelegate(UpdateLogTextMethod);
 
                 // Get saved user culture setting
-                defaultCulture = wmSettings.GetStringSetting(WinMasterSetting.UserCulture);
+                defaultCulture = wmSettings.GetStringSetting(WinMasterSetting.LanguageCulture);
                 // check if registry entry is not present... enter here. Workaround for determining English or French.
                 if (defaultCulture == null)
                 {
@@ -311,7 +307,7 @@ namespace WinMaster
                     }
 
                     // set the currentregistry language setting to match the current windows culture 
-                    wmSettings.SetStringSetting(WinMasterSetting.UserCulture, defaultCulture);
+                    wmSettings.SetStringSetting(WinMasterSetting.LanguageCulture, defaultCulture);
                 }
 
                 // set the culture for the application
@@ -429,14 +425,14 @@ namespace WinMaster
 
                 // get the online setting
                 bool autoOnline = false;
-                // The whole read is wrapped so that a missing key, no write access to
-                // HKEY_LOCAL_MACHINE, or a value that Boolean.Parse rejects leaves autoOnline
-                // false. In each case the form stays offline.
+                // The whole read is wrapped so that a missing key, no access to the key, or a
+                // value that Boolean.Parse rejects leaves autoOnline false. In each case the form
+                // stays offline.
                 try
                 {
-                    // CreateSubKey opens the key for writing and creates it if absent. Without
-                    // rights to HKEY_LOCAL_MACHINE this throws, and the catch below absorbs it.
-                    regKey = Registry.LocalMachine.CreateSubKey(@"Software\WinMaster\Settings");
+                    // CreateSubKey opens the key for writing and creates it if absent; it is the
+                    // key Settings keeps AutoOnline in.
+                    regKey = Registry.CurrentUser.CreateSubKey(@"Software\WinMaster\Settings");
                     if (regKey.GetValue("AutoOnline") != null)
                     {
                         // Boolean.Parse accepts only "True" or "False", ignoring case and

@@ -71,19 +71,19 @@ namespace WinMaster
 				if ((winMasterSettings.GetStringSetting(WinMasterSetting.Protocol) == "AP Binary or AP ASCII") &&
 					(APBinaryOnline == false))
 				{
-					if (winMasterSettings.GetStringSetting(WinMasterSetting.NetProtocol) == "AP ASCII")
+					if (winMasterSettings.GetStringSetting(WinMasterSetting.ZenleDorProtocol) == "AP ASCII")
 					{
-						winMasterSettings.SetStringSetting(WinMasterSetting.NetProtocol, "AP Binary");
+						winMasterSettings.SetStringSetting(WinMasterSetting.ZenleDorProtocol, "AP Binary");
 						StatusLog.LogStatus(DatabaseManager.GetString("log_protocol_set_to") + " AP Binary");
 						// Comms are put into setup mode and given 300 ms before the port, baud
 						// rate and parity are applied, then polling resumes with the new protocol.
 						this.wmCommsRef.SetMode(WMComms.CommsMode.SetupMode);
 						System.Threading.Thread.Sleep(300);
 						this.wmCommsRef.SetProtocol("AP Binary");
-						this.wmCommsRef.SetComPort(winMasterSettings.GetStringSetting(WinMasterSetting.NetPort));
-						this.wmCommsRef.SetBaudRate(winMasterSettings.GetIntegerSetting(WinMasterSetting.NetBaudRate));
-						this.wmCommsRef.SetNetworkParity((ParitySetting)winMasterSettings.GetIntegerSetting(WinMasterSetting.NetParity));
-						this.wmCommsRef.LogNetworkTraffic = winMasterSettings.GetBinarySetting(WinMasterSetting.LogNetworkActivity);
+						this.wmCommsRef.SetComPort(winMasterSettings.GetStringSetting(WinMasterSetting.ComPort));
+						this.wmCommsRef.SetBaudRate(winMasterSettings.GetIntegerSetting(WinMasterSetting.BaudRate));
+						this.wmCommsRef.SetNetworkParity((ParitySetting)winMasterSettings.GetIntegerSetting(WinMasterSetting.Parity));
+						this.wmCommsRef.LogNetworkTraffic = winMasterSettings.GetBinarySetting(WinMasterSetting.LogNetworkTraffic);
 						this.wmCommsRef.SetMode(WMComms.CommsMode.PollingMode);
 					}
 					apBinaryActive = true;
@@ -96,15 +96,15 @@ namespace WinMaster
 					if (apBinaryActive == true)
 					{
 						// restore AP ASCII if AP Binary was temporarily activated
-						winMasterSettings.SetStringSetting(WinMasterSetting.NetProtocol, "AP ASCII");
+						winMasterSettings.SetStringSetting(WinMasterSetting.ZenleDorProtocol, "AP ASCII");
 						StatusLog.LogStatus(DatabaseManager.GetString("log_protocol_set_to") + " AP ASCII");
 						this.wmCommsRef.SetMode(WMComms.CommsMode.SetupMode);
 						System.Threading.Thread.Sleep(300);
 						this.wmCommsRef.SetProtocol("AP ASCII");
-						this.wmCommsRef.SetComPort(winMasterSettings.GetStringSetting(WinMasterSetting.NetPort));
-						this.wmCommsRef.SetBaudRate(winMasterSettings.GetIntegerSetting(WinMasterSetting.NetBaudRate));
-						this.wmCommsRef.SetNetworkParity((ParitySetting)winMasterSettings.GetIntegerSetting(WinMasterSetting.NetParity));
-						this.wmCommsRef.LogNetworkTraffic = winMasterSettings.GetBinarySetting(WinMasterSetting.LogNetworkActivity);
+						this.wmCommsRef.SetComPort(winMasterSettings.GetStringSetting(WinMasterSetting.ComPort));
+						this.wmCommsRef.SetBaudRate(winMasterSettings.GetIntegerSetting(WinMasterSetting.BaudRate));
+						this.wmCommsRef.SetNetworkParity((ParitySetting)winMasterSettings.GetIntegerSetting(WinMasterSetting.Parity));
+						this.wmCommsRef.LogNetworkTraffic = winMasterSettings.GetBinarySetting(WinMasterSetting.LogNetworkTraffic);
 						this.wmCommsRef.SetMode(WMComms.CommsMode.PollingMode);
 						// The ASCII search shows its own no-starters warning, because
 						// apBinaryActive is false here.

@@ -309,11 +309,11 @@ namespace WinMaster
 		/// </summary>
 		private void ApplyOptions()
 		{
-			this.setBinarySettingDelegate(WinMasterSetting.LaunchStartupSetting, chkBxWindowsStart.Checked);
-			this.setBinarySettingDelegate(WinMasterSetting.LaunchInOnlineModeSetting, chkBxOnlineMode.Checked);
-			this.setBinarySettingDelegate(WinMasterSetting.MinimizeToSystemTraySetting, chkBxMinimizeSysTray.Checked);
-			this.setBinarySettingDelegate(WinMasterSetting.ShowSplashScreenSetting, chkBxShowSplash.Checked);
-			this.setBinarySettingDelegate(WinMasterSetting.LogNetworkTrafficSetting, chkBxLogNetworkTraffic.Checked);
+			this.setBinarySettingDelegate(WinMasterSetting.WinStartup, chkBxWindowsStart.Checked);
+			this.setBinarySettingDelegate(WinMasterSetting.AutoOnline, chkBxOnlineMode.Checked);
+			this.setBinarySettingDelegate(WinMasterSetting.MinToSysTray, chkBxMinimizeSysTray.Checked);
+			this.setBinarySettingDelegate(WinMasterSetting.ShowSplash, chkBxShowSplash.Checked);
+			this.setBinarySettingDelegate(WinMasterSetting.LogNetworkTraffic, chkBxLogNetworkTraffic.Checked);
 
 			// Store the selected language.
 			int selectedIdx = comboBoxLanguage.SelectedIndex;
@@ -322,7 +322,7 @@ namespace WinMaster
 			if (selectedIdx >= 0)
 			{
 				string selLang = langCultureList[selectedIdx].Name;
-				this.setStringSettingDelegate(WinMasterSetting.CurrentCultureSetting, selLang);
+				this.setStringSettingDelegate(WinMasterSetting.LanguageCulture, selLang);
 			}
 			// Change the language label texts in the dialog.
 			LoadText();
@@ -332,16 +332,16 @@ namespace WinMaster
 		private void OptionsDialog_Load(object sender, EventArgs e)
 		{
 			// Set the appearance of the dialog to reflect the current setting of WinMaster.
-			chkBxOnlineMode.Checked = this.getBinarySettingDelegate(WinMasterSetting.LaunchInOnlineModeSetting);
+			chkBxOnlineMode.Checked = this.getBinarySettingDelegate(WinMasterSetting.AutoOnline);
 			// Setting Checked or SelectedIndex here can raise the change handlers, which enable
 			// Apply. The reset at the end must stay after these assignments.
-			chkBxWindowsStart.Checked = this.getBinarySettingDelegate(WinMasterSetting.LaunchStartupSetting);
-			chkBxMinimizeSysTray.Checked = this.getBinarySettingDelegate(WinMasterSetting.MinimizeToSystemTraySetting);
-			chkBxShowSplash.Checked = this.getBinarySettingDelegate(WinMasterSetting.ShowSplashScreenSetting);
-			chkBxLogNetworkTraffic.Checked = this.getBinarySettingDelegate(WinMasterSetting.LogNetworkTrafficSetting);
+			chkBxWindowsStart.Checked = this.getBinarySettingDelegate(WinMasterSetting.WinStartup);
+			chkBxMinimizeSysTray.Checked = this.getBinarySettingDelegate(WinMasterSetting.MinToSysTray);
+			chkBxShowSplash.Checked = this.getBinarySettingDelegate(WinMasterSetting.ShowSplash);
+			chkBxLogNetworkTraffic.Checked = this.getBinarySettingDelegate(WinMasterSetting.LogNetworkTraffic);
 
 			// Load the dropdown list of user language cultures and select the current culture.
-			string curCultureName = this.getStringSettingDelegate(WinMasterSetting.CurrentCultureSetting);
+			string curCultureName = this.getStringSettingDelegate(WinMasterSetting.LanguageCulture);
 			// Selects the list entry whose Name equals the stored culture name. With no match,
 			// nothing is selected.
 			foreach (CultureInfo culture in langCultureList)

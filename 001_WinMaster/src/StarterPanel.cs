@@ -697,7 +697,7 @@ namespace WinMaster
 			lblGroupText.ForeColor = starterPanelRecord.DisplayTextColour;
 			lblGroupText.Location = new System.Drawing.Point(2, 34);
 			lblGroupText.AutoSize = true;
-			lblGroupText.Text = WMDatabase.DatabaseManager.GetString("starter_panel_group");
+			lblGroupText.Text = DatabaseManager.GetString("starter_panel_group");
 			lblGroupText.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			
 			lblGroup = new System.Windows.Forms.Label();
@@ -711,7 +711,7 @@ namespace WinMaster
 
 			lblAddressText = new System.Windows.Forms.Label();
 			lblAddressText.BackColor = Color.Transparent;
-			lblAddressText.Text = WMDatabase.DatabaseManager.GetString("starter_panel_address");
+			lblAddressText.Text = DatabaseManager.GetString("starter_panel_address");
 			lblAddressText.AutoSize = true;
 			lblAddressText.Font = new System.Drawing.Font("Microsoft Sans Serif", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
 			lblAddressText.ForeColor = starterPanelRecord.DisplayTextColour;
@@ -729,7 +729,7 @@ namespace WinMaster
 			
 			lblProtocolText = new System.Windows.Forms.Label();
 			lblProtocolText.BackColor = Color.Transparent;
-			lblProtocolText.Text = WMDatabase.DatabaseManager.GetString("starter_panel_protocol");
+			lblProtocolText.Text = DatabaseManager.GetString("starter_panel_protocol");
 			lblProtocolText.AutoSize = true;
 			lblProtocolText.Font = new System.Drawing.Font("Microsoft Sans Serif", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
 			lblProtocolText.ForeColor = starterPanelRecord.DisplayTextColour;
@@ -747,7 +747,7 @@ namespace WinMaster
 			
 			lblModelText = new System.Windows.Forms.Label();
 			lblModelText.BackColor = Color.Transparent;
-			lblModelText.Text = WMDatabase.DatabaseManager.GetString("starter_panel_model");
+			lblModelText.Text = DatabaseManager.GetString("starter_panel_model");
 			lblModelText.AutoSize = true;
 			lblModelText.Font = new System.Drawing.Font("Microsoft Sans Serif", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
 			lblModelText.ForeColor = starterPanelRecord.DisplayTextColour;
@@ -765,7 +765,7 @@ namespace WinMaster
 			
 			lblMtrConnectionText = new System.Windows.Forms.Label();
 			lblMtrConnectionText.BackColor = Color.Transparent;
-			lblMtrConnectionText.Text = WMDatabase.DatabaseManager.GetString("starter_panel_connection");
+			lblMtrConnectionText.Text = DatabaseManager.GetString("starter_panel_connection");
 			lblMtrConnectionText.AutoSize = true;
 			lblMtrConnectionText.Font = new System.Drawing.Font("Microsoft Sans Serif", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
 			lblMtrConnectionText.ForeColor = starterPanelRecord.DisplayTextColour;
@@ -783,7 +783,7 @@ namespace WinMaster
 			
 			lblCommsVersTxt = new System.Windows.Forms.Label();
 			lblCommsVersTxt.BackColor = Color.Transparent;
-			lblCommsVersTxt.Text = WMDatabase.DatabaseManager.GetString("starter_panel_comms_version");
+			lblCommsVersTxt.Text = DatabaseManager.GetString("starter_panel_comms_version");
 			lblCommsVersTxt.AutoSize = true;
 			lblCommsVersTxt.Font = new System.Drawing.Font("Microsoft Sans Serif", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
 			lblCommsVersTxt.ForeColor = starterPanelRecord.DisplayTextColour;
@@ -816,7 +816,7 @@ namespace WinMaster
 			lblTempText.Location = new System.Drawing.Point(2, 122);
 			lblTempText.AutoSize = true;
 			lblTempText.TabStop = false;
-			lblTempText.Text = WMDatabase.DatabaseManager.GetString("starter_panel_temperature");
+			lblTempText.Text = DatabaseManager.GetString("starter_panel_temperature");
 			lblTempText.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 
 			lblTemp = new System.Windows.Forms.Label();
@@ -1045,7 +1045,7 @@ namespace WinMaster
 		private bool CheckControlAccess()
 		{
 			bool result = true;
-			if (starterSecurity.AccessLevel == StarterAccess.NoAccess)
+			if (starterSecurity.AccessLevel == StarterAccess.MonitorOnly)
 			{
 				result = false;
 
@@ -1172,7 +1172,7 @@ namespace WinMaster
 		{
 			// Access levels other than the three checked here leave the lock button images as they
 			// are.
-			if (accessLevel == StarterAccess.NoAccess)
+			if (accessLevel == StarterAccess.MonitorOnly)
 			{
 				// set lock button
 				lockUnlockButton.BackgroundImage = starterPanelRecord.LockedButton.DefaultImage;
@@ -1251,7 +1251,7 @@ namespace WinMaster
 		{
 			// The button toggles access: NoAccess unlocks, and any other level locks. The new
 			// image arrives through the security event, not from here.
-			if (starterSecurity.AccessLevel == StarterAccess.NoAccess)
+			if (starterSecurity.AccessLevel == StarterAccess.MonitorOnly)
 			{
 				starterSecurity.UnlockStarter();
 			}

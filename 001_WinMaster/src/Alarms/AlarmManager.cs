@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
-using WinMaster.Utils;
 using WMComms;
 
 namespace WinMaster.Alarms
@@ -106,7 +105,7 @@ namespace WinMaster.Alarms
                     {
                         if (alarm.Enabled == isEnabled)
                         {
-                            if (alarm.StarterAddress == address && alarm.Trigger.TriggerType == AlarmTriggerType.StarterTrip)
+                            if (alarm.StarterAddress == address && alarm.Trigger.TriggerType == AlarmTriggerType.IndividualTrip)
                             {
                                 // A specific trip code match is checked first; any-trip is the
                                 // fallback when the code differs.
@@ -146,10 +145,10 @@ namespace WinMaster.Alarms
                     // this would indicate that all trips have been cleared.
                     foreach (Alarm alarm in alarms)
                     {
-                        if (alarm.Trigger.TriggerType == AlarmTriggerType.StarterTrip)
+                        if (alarm.Trigger.TriggerType == AlarmTriggerType.IndividualTrip)
                         {
                             // StarterTrip alarms reset here whether or not they are enabled.
-                            if (alarm.StarterAddress == address && alarm.Output.OutputState != AlarmState.Idle)
+                            if (alarm.StarterAddress == address && alarm.Output.OutputState != AlarmOutputState.Off)
                             {
                                 if (alarm.Trigger.TriggerOnTripCode == isEnabled ||
                                     alarm.Trigger.TriggerOnAnyTrip == isEnabled)
@@ -158,7 +157,7 @@ namespace WinMaster.Alarms
                                 }
                             }
                         }
-                        else if (alarm.Trigger.TriggerType == AlarmTriggerType.GlobalTrip && alarm.Output.OutputState != AlarmState.Idle)
+                        else if (alarm.Trigger.TriggerType == AlarmTriggerType.GlobalTrip && alarm.Output.OutputState != AlarmOutputState.Off)
                         {
                             // Stays true unless some still-tripped starter matches the alarm; for
                             // any-trip alarms the match is by product code, otherwise by trip code

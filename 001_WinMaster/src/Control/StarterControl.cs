@@ -27,7 +27,7 @@ namespace WinMaster.Control
             string commandString;
             // Any level other than Monitor may send. Monitor only gets a warning, and nothing is
             // sent or logged.
-            if (starterSecurity.AccessLevel != StarterAccess.Monitor)
+            if (starterSecurity.AccessLevel != StarterAccess.MonitorOnly)
             {
                 string cmdString = DatabaseManager.GetString("log_starter_command");
                 // The log template holds [aa] for the address and [cc] for the command name.
@@ -97,7 +97,7 @@ namespace WinMaster.Control
                     SendCommand(StarterCommand.Reset, Address);
                     break;
                 case PanelCommands.QuickStop:
-                    if (starterSecurity.AccessLevel != StarterAccess.Monitor)
+                    if (starterSecurity.AccessLevel != StarterAccess.MonitorOnly)
                     {
                         string cmdString = DatabaseManager.GetString("log_starter_command");
                         cmdString = cmdString.Replace("[aa]", Address.ToString());
@@ -122,7 +122,7 @@ namespace WinMaster.Control
 
                     break;
                 case PanelCommands.Trip:
-                    if (starterSecurity.AccessLevel != StarterAccess.Monitor)
+                    if (starterSecurity.AccessLevel != StarterAccess.MonitorOnly)
                     {
                         string cmdString = DatabaseManager.GetString("log_starter_command");
                         cmdString = cmdString.Replace("[aa]", Address.ToString());
@@ -155,7 +155,7 @@ namespace WinMaster.Control
         {
             bool enabled = true;
             string commandString = null;
-            if (starterSecurity.AccessLevel != StarterAccess.Monitor)
+            if (starterSecurity.AccessLevel != StarterAccess.MonitorOnly)
             {
                 switch (Command)
                 {

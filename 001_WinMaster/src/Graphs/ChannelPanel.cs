@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using WinMaster;
 using WinMaster.Graphs;
-using WinMaster.Properties;
 using WMComms;
 
 namespace WinMaster.Graphs

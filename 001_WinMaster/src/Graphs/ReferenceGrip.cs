@@ -8,7 +8,7 @@ namespace WinMaster.Graphs
     /// <summary>
     /// Small triangular grip drawn in its channel's plot colour.
     /// </summary>
-    public class ReferenceGrip : Control
+    public class ReferenceGrip : System.Windows.Forms.Control
     {
         private ChannelSetting graphChannel;
 
