@@ -8,7 +8,7 @@ using DataGridViewAutoFilter;
 using StarterTripEventLogger_LV2012;
 using Xunit;
 
-namespace WinMaster.Tests.LogViewer
+namespace LogViewer.Tests
 {
     /// <summary>
     /// Drives the LogViewer's MainForm through its own menu handlers; the dialogs they open are
