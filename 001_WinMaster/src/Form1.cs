@@ -163,9 +163,12 @@ namespace WinMaster
 			{
 				logLineCntr = logLineCntr + 1;
 			}		
-			// The delegate is invoked asynchronously on a thread pool thread, so this call returns
+			// The update is posted to the UI thread, which owns the text box, so this call returns
 			// at once and the log text is passed as a snapshot of the string at this moment.
-			updateLogDelegate.BeginInvoke(logStr, null, null);
+			if (this.IsHandleCreated)
+				this.BeginInvoke(updateLogDelegate, logStr);
+			else
+				UpdateLogTextMethod(logStr);
 		}
 
 		private void UpdateLogTextMethod(string message)

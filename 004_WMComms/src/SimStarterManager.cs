@@ -349,6 +349,13 @@ namespace WMComms
                 // create a simulated starter 
                 simStarters.Add(new SimStarter(netStarterInfo.Address, netStarterInfo.ModelIndex,
                     netStarterInfo.ProductCode, netStarterInfo.ParamSet, paramValueDelegate));
+
+                // the simulated starter is connected, as a real one is when it first answers
+                StarterStateChangeEventArgs onlineArgs = new StarterStateChangeEventArgs();
+                onlineArgs.Address = netStarterInfo.Address;
+                onlineArgs.State = StarterStatus.Online;
+                onlineArgs.ModelNumberAvailable = true;
+                this.raise_StateChangeEvent(this, onlineArgs);
             }
 
             // this ensures that comms enabled at beginning of simulation

@@ -87,6 +87,7 @@ namespace WinMaster.Tests.WMComms
 
             Assert.Equal(CommsMode.Simulation, networkStatus[networkStatus.Count - 1].Mode);
             WaitFor(() => State == StarterStatus.Ready);
+            Assert.Equal(StarterStatus.Online, states[0]);
             Assert.True(comms.IsStarterOnline(Address));
         }
 

@@ -111,6 +111,8 @@ namespace WMComms.APBinary
             NetStarter starter = new NetStarter(request.Address, request.SixWireEnabled);
             starter.ModelNumAvailable = true;
             netStarter = starter;
+            starter.StarterState = StarterStatus.Online;
+            RaiseStateChange(starter.Address, StarterStatus.Online, 0);
             ShowLiveData(starter, registers);
         }
 

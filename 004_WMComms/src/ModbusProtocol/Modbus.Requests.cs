@@ -111,7 +111,8 @@ namespace WMComms.ModbusProtocol
             }
             ProductCode_Global = details[0];
             paramVersion = details[3].ToString();
-            starter.StarterState = StarterStatus.Connecting;
+            starter.StarterState = StarterStatus.Online;
+            FireStateChangeEvent(starter.Address, StarterStatus.Online, 0, true);
             ReadLiveData(starter, true);
         }
 

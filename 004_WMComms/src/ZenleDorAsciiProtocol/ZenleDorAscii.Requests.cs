@@ -82,6 +82,8 @@ namespace WMComms.ZenleDorAsciiProtocol
                     return;
                 }
                 netStarters.Add(starter);
+                starter.StarterState = StarterStatus.Online;
+                FireStateChangeEvent(starter.Address, StarterStatus.Online, 0, true);
                 ReadLiveData(starter, true);
             }
             else
