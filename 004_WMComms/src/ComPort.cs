@@ -17,6 +17,10 @@ namespace WMComms
 
         private SerialPort port;
         private System.Net.Sockets.TcpClient tcp;
+        // A terminal device that SerialPort cannot drive (a pseudo-terminal has no modem
+        // lines): read and written as a file, with a thread that collects what arrives.
+        private System.IO.FileStream device, deviceIn;
+        private readonly System.Collections.Generic.Queue<byte> received = new System.Collections.Generic.Queue<byte>();
         private ushort transactionId;
 
         /// <summary>
@@ -44,7 +48,15 @@ namespace WMComms
                     parity == 2 ? Parity.Odd : parity == 3 ? Parity.Even : Parity.None, 8,
                     stopBits == 2 ? StopBits.Two : StopBits.One);
                 port.ReadTimeout = ReadTimeoutMilliseconds;
-                port.Open();
+                try
+                {
+                    port.Open();
+                }
+                catch (System.IO.IOException)
+                {
+                    port = null;
+                    openDevice(name);
+                }
                 return true;
             }
             catch (Exception)
@@ -53,6 +65,36 @@ namespace WMComms
                 tcp = null;
                 return false;
             }
+        }
+
+        private void openDevice(string name)
+        {
+            // Separate streams for reading and writing: one stream for both writes back what it
+            // has read.
+            device = new System.IO.FileStream(name, System.IO.FileMode.Open, System.IO.FileAccess.Write, System.IO.FileShare.ReadWrite, 1);
+            System.IO.FileStream stream = deviceIn = new System.IO.FileStream(name, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite, 1);
+            lock (received)
+                received.Clear();
+            System.Threading.Thread reader = new System.Threading.Thread(() =>
+            {
+                try
+                {
+                    int b;
+                    while ((b = stream.ReadByte()) >= 0)
+                    {
+                        lock (received)
+                        {
+                            received.Enqueue((byte)b);
+                            System.Threading.Monitor.PulseAll(received);
+                        }
+                    }
+                }
+                catch (Exception)
+                {
+                }
+            });
+            reader.IsBackground = true;
+            reader.Start();
         }
 
         public bool close()
@@ -68,12 +110,18 @@ namespace WMComms
                 tcp.Close();
                 tcp = null;
             }
+            if (device != null)
+            {
+                device.Close();
+                deviceIn.Close();
+                device = null;
+            }
             return wasOpen;
         }
 
         public bool isOpen()
         {
-            return (port != null && port.IsOpen) || (tcp != null && tcp.Connected);
+            return (port != null && port.IsOpen) || (tcp != null && tcp.Connected) || device != null;
         }
 
         public unsafe bool writeBuffer(byte* data, int dataLength)
@@ -102,6 +150,14 @@ namespace WMComms
                     stream.Write(frame, 0, frame.Length);
                     return true;
                 }
+                if (device != null)
+                {
+                    lock (received)
+                        received.Clear();
+                    device.Write(bytes, 0, dataLength);
+                    device.Flush();
+                    return true;
+                }
                 port.DiscardInBuffer();
                 port.Write(bytes, 0, dataLength);
                 return true;
@@ -121,6 +177,8 @@ namespace WMComms
                 return false;
             if (tcp != null)
                 return readTcp(buffer, length);
+            if (device != null)
+                return readDevice(buffer, length);
             byte[] bytes = new byte[length];
             int count = 0;
             DateTime until = DateTime.Now.AddMilliseconds(ReadTimeoutMilliseconds);
@@ -139,6 +197,28 @@ namespace WMComms
                 return false;
             }
             Marshal.Copy(bytes, 0, (IntPtr)buffer, count);
+            return count == length;
+        }
+
+        private unsafe bool readDevice(byte* buffer, int length)
+        {
+            DateTime until = DateTime.Now.AddMilliseconds(ReadTimeoutMilliseconds);
+            int count = 0;
+            lock (received)
+            {
+                while (count < length)
+                {
+                    if (received.Count > 0)
+                    {
+                        buffer[count++] = received.Dequeue();
+                        continue;
+                    }
+                    int wait = (int)(until - DateTime.Now).TotalMilliseconds;
+                    if (wait <= 0)
+                        break;
+                    System.Threading.Monitor.Wait(received, wait);
+                }
+            }
             return count == length;
         }
 
