@@ -154,6 +154,21 @@ namespace WinMaster.Tests.WMComms
             comms.SetMode(CommsMode.Offline);
         }
 
+        [Theory]
+        [InlineData("modbus", "Modbus")]
+        [InlineData("ascii", "AP ASCII")]
+        public void StarterThatDoesNotAnswerIsReportedOffline(string device, string protocol)
+        {
+            using (DeviceLine line = new DeviceLine(device, "3"))
+            {
+                GoOnline(protocol, line.HostPort);
+                comms.PollStarter(new NetStarterInfo(9, 10, 1, Template(), false, false));
+                DeviceLine.Wait(() => lastState != null && lastState.Address == 9 && lastState.State == StarterStatus.Offline);
+                Assert.Equal(CommsErrorType.StarterOffline, lastStatus.ErrorType);
+                Assert.False(comms.IsStarterOnline(9));
+            }
+        }
+
         [Fact]
         public void ModbusRtuConnectsCommandsAndTransfersParameters()
         {
