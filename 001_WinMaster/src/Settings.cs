@@ -140,7 +140,8 @@ namespace WinMaster
                     }
                     else
                     {
-                        regKey = Registry.CurrentUser.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run", true);
+                        // CreateSubKey also opens the key where it does not exist yet (a new user).
+                        regKey = Registry.CurrentUser.CreateSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run");
                         // Passing false means a missing value is not an error.
                         regKey.DeleteValue(DatabaseManager.ApplicationName, false);
                         regKey.Close();

@@ -67,10 +67,11 @@ namespace WinMaster.Wmb
             DistributorRecord d = new DistributorRecord();
             d.DistributorName = "WinMaster";
             d.DistributorCode = DistributorCode;
+            d.AddressL1 = d.AddressL2 = d.AddressL3 = d.AddressL4 = d.Phone = d.Fax = d.Email = d.Web = "";
             d.ApplicationName = "WinMaster";
             d.ApplicationVersionString = "2.0";
             d.DateSaved = new DateTime(2024, 1, 1);
-            d.SplashImage = Blank(400, 250, Color.SteelBlue);
+            d.SplashImage = Blank(400, 300, Color.SteelBlue);
             d.BackgroundImage = Blank(400, 300, Color.WhiteSmoke);
             d.onlineImage = Blank(16, 16, Color.LimeGreen);
             d.offlineImage = Blank(16, 16, Color.Red);
