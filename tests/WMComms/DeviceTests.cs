@@ -170,6 +170,23 @@ namespace WinMaster.Tests.WMComms
         }
 
         [Fact]
+        public void BinaryErrorReplyFailsTheParameterWrite()
+        {
+            using (DeviceLine line = new DeviceLine("binary", "20"))
+            {
+                GoOnline("AP Binary", line.HostPort);
+                comms.PollStarter(new NetStarterInfo(20, 10, 1, Template(), false, false));
+                DeviceLine.Wait(() => comms.IsStarterOnline(20));
+
+                comms.UploadParameter(40, 5, "P40", 20);
+                DeviceLine.Wait(() => singleUpload != null);
+                Assert.True(singleUpload.UploadError);
+                lock (log)
+                    Assert.Contains(log, m => m.StartsWith("Invalid parameter number (4)"));
+            }
+        }
+
+        [Fact]
         public void ModbusRtuConnectsCommandsAndTransfersParameters()
         {
             using (DeviceLine line = new DeviceLine("modbus", "3,7"))
