@@ -83,10 +83,11 @@ namespace WinMaster.Tests.WMComms
         private volatile ParamDownloadEventArgs downloaded;
         private volatile ParamUploadEventArgs singleUpload;
         private readonly List<NetSearchEventArgs> search = new List<NetSearchEventArgs>();
+        private readonly List<CommsErrorType> errors = new List<CommsErrorType>();
 
         public DeviceTests()
         {
-            comms.NetworkStatusEvent += (s, e) => lastStatus = e;
+            comms.NetworkStatusEvent += (s, e) => { lastStatus = e; lock (errors) errors.Add(e.ErrorType); };
             comms.StateChangeEvent += (s, e) => lastState = e;
             comms.ParameterDownloadEvent += (s, e) => { if (e.DownloadComplete || e.DownloadError) downloaded = e; };
             comms.SingleParameterUploadEvent += (s, e) => singleUpload = e;
@@ -164,7 +165,8 @@ namespace WinMaster.Tests.WMComms
                 GoOnline(protocol, line.HostPort);
                 comms.PollStarter(new NetStarterInfo(9, 10, 1, Template(), false, false));
                 DeviceLine.Wait(() => lastState != null && lastState.Address == 9 && lastState.State == StarterStatus.Offline);
-                Assert.Equal(CommsErrorType.StarterOffline, lastStatus.ErrorType);
+                lock (errors)
+                    Assert.Contains(CommsErrorType.StarterOffline, errors);
                 Assert.False(comms.IsStarterOnline(9));
             }
         }
@@ -191,6 +193,24 @@ namespace WinMaster.Tests.WMComms
         {
             using (DeviceLine line = new DeviceLine("modbus", "3,7"))
                 ConnectStartAndTransferParameters("Modbus", line, 3);
+        }
+
+        [Fact]
+        public void NetSearchFindsEachStarterAndSkipsEmptyAddresses()
+        {
+            using (DeviceLine line = new DeviceLine("modbus", "3,7"))
+            {
+                GoOnline("Modbus", line.HostPort);
+                comms.StartNetSearch();
+                DeviceLine.Wait(() => { lock (search) return search.Exists(e => e.SearchComplete); }, 60);
+                lock (search)
+                {
+                    Assert.Equal(new[] { 3, 7 }, search.FindAll(e => e.StarterFound).ConvertAll(e => e.LastAddress).ToArray());
+                    Assert.Equal(10, search.Find(e => e.StarterFound).ProductCode);
+                    Assert.Equal(100, search.Count);
+                }
+                comms.SetMode(CommsMode.Offline);
+            }
         }
 
         [Fact]

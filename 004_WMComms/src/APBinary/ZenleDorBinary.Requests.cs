@@ -93,7 +93,11 @@ namespace WMComms.APBinary
             if (!ReadRegisterBlock(0, registers.Length, registers))
             {
                 if (netStarter == null)
+                {
                     RaiseStateChange(request.Address, StarterStatus.Offline, 0);
+                    // A starter that never answered: WinMaster may try the other AP protocol.
+                    raise_NetworkStatusEvent(this, new NetworkStatusEventArgs(CommsMode.Error, CommsErrorType.CommsTimeout, CommsErrorOutput.LogOnly));
+                }
                 return;
             }
             int productCode = registers[Registers.DEVICE_DETAILS] >> 8;

@@ -91,6 +91,8 @@ namespace WMComms.ZenleDorAsciiProtocol
                 // Kept in the list, so the round robin finds it when it answers.
                 netStarters.Add(starter);
                 OnNoStarterResponse(starter, getMessageDelegate("log_no_response"));
+                // WinMaster may try the other AP protocol.
+                raise_NetworkStatusEvent(this, new NetworkStatusEventArgs(CommsMode.Error, CommsErrorType.CommsTimeout, CommsErrorOutput.LogOnly));
             }
         }
 
