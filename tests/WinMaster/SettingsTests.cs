@@ -9,9 +9,31 @@ namespace WinMaster.Tests.WinMasterApp
     /// Options dialogs write is what the start and the comms read back.
     /// </summary>
     [Collection("UI")]
-    public class SettingsTests
+    public class SettingsTests : System.IDisposable
     {
+        private const string KeyPath = @"Software\WinMaster\Settings";
         private readonly Settings settings = new Settings();
+        private readonly System.Collections.Generic.Dictionary<string, object> saved = new System.Collections.Generic.Dictionary<string, object>();
+
+        /// <summary>The user's own settings are put back after each test.</summary>
+        public SettingsTests()
+        {
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(KeyPath))
+                foreach (string name in key.GetValueNames())
+                    saved[name] = key.GetValue(name);
+        }
+
+        public void Dispose()
+        {
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(KeyPath))
+            {
+                foreach (string name in key.GetValueNames())
+                    if (!saved.ContainsKey(name))
+                        key.DeleteValue(name);
+                foreach (var value in saved)
+                    key.SetValue(value.Key, value.Value);
+            }
+        }
 
         [Fact]
         public void SettingsRoundTripUnderTheirOwnNames()
@@ -33,9 +55,8 @@ namespace WinMaster.Tests.WinMasterApp
         public void StartOnlineIsKeptWhereTheStartReadsIt()
         {
             settings.SetBinarySetting(WinMasterSetting.AutoOnline, true);
-            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(@"Software\WinMaster\Settings"))
+            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(KeyPath))
                 Assert.Equal("True", key.GetValue("AutoOnline"));
-            settings.SetBinarySetting(WinMasterSetting.AutoOnline, false);
         }
 
         [Fact]
