@@ -1053,6 +1053,11 @@ namespace WinMaster
 
         private void GraphWindow_SizeChanged(object sender, EventArgs e)
         {
+            // Autoscaling (Mono, other fonts) resizes the form inside InitializeComponent, before
+            // the constructor has built the channel panels; there is nothing to size yet.
+            if (this.panelChannels == null)
+                return;
+
             // Size panels and if successful, render graph
             this.SizePanels();
 
