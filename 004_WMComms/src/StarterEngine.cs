@@ -48,16 +48,15 @@ namespace SoftStarter
 
         private readonly object engineLock = new object();
         private readonly Timer timer;
-        private readonly int address;
         private StarterState state = StarterState.Ready;
         private int current;
         private int tripCode;
         private int fromCurrent, toCurrent, phaseTicks, phaseTick;
         private int endRampSeconds;
 
+        /// <param name="address">The starter's address on the network; the engine itself does not need it.</param>
         public StarterEngine(int address)
         {
-            this.address = address;
             timer = new Timer(OnTick, null, Timeout.Infinite, Timeout.Infinite);
         }
 
