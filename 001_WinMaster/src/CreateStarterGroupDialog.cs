@@ -631,10 +631,9 @@ namespace WinMaster
             {
                 if (tmpPR.ProductName == currentProduct)
                 {
-                    // The selected text comes from the cell's Items at the combo's index, then is
-                    // matched to a parameter set by VersionNumberStr.
-                    string selectedParamSet = (this.dataGridViewStarters.Rows[RowIndex].Cells[this.colPSRevision.Index]
-                                         as DataGridViewComboBoxCell).Items[combo.SelectedIndex].ToString();
+                    // The selected text comes from the combo (the cell's list is its DataSource),
+                    // then is matched to a parameter set by VersionNumberStr.
+                    string selectedParamSet = combo.SelectedItem.ToString();
                     foreach (ParameterSet tmpPS in tmpPR.ParameterSets)
                     {
                         if (tmpPS.VersionNumberStr == selectedParamSet)
