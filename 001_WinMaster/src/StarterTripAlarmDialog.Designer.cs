@@ -49,11 +49,11 @@ namespace WinMaster
             //Set the name field to the existing alarm's
             this.textBoxName.Text = existingAlarm.Name;
 
-            //Set the addresses
-            this.comboBoxAddress.DataSource = activeAddresses;
-
             //Save a reference to the starter record delegate
             this.getStarterRecordDelegate = pGetStarterRecordDelegate;
+
+            //Set the addresses
+            this.comboBoxAddress.DataSource = activeAddresses;
             
             //Populate the starter trip list
             StarterRecord starterRecord = pGetStarterRecordDelegate(existingAlarm.StarterAddress);            
@@ -123,10 +123,10 @@ namespace WinMaster
         {
             InitializeComponent();
 
+            this.getStarterRecordDelegate = pGetStarterRecordDelegate;
+
             this.comboBoxAddress.DataSource = activeAddresses;
             this.comboBoxAddress.SelectedIndex = 0;
-
-            this.getStarterRecordDelegate = pGetStarterRecordDelegate;
 
             SetDefaultTrip(activeAddresses[0]);
 
