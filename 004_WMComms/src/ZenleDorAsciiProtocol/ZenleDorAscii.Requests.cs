@@ -91,8 +91,14 @@ namespace WMComms.ZenleDorAsciiProtocol
                 // Kept in the list, so the round robin finds it when it answers.
                 netStarters.Add(starter);
                 OnNoStarterResponse(starter, getMessageDelegate("log_no_response"));
-                // WinMaster may try the other AP protocol.
-                raise_NetworkStatusEvent(this, new NetworkStatusEventArgs(CommsMode.Error, CommsErrorType.CommsTimeout, CommsErrorOutput.LogOnly));
+                // WinMaster may try the other AP protocol once the last starter to connect has
+                // gone unanswered like all before it.
+                bool connectPending = false;
+                lock (requestQueue)
+                    foreach (SerialRequest queued in requestQueue)
+                        connectPending |= queued.RequestType == SerialRequestType.Connect;
+                if (!connectPending && netStarters.TrueForAll(s => s.StarterState == StarterStatus.Offline))
+                    raise_NetworkStatusEvent(this, new NetworkStatusEventArgs(CommsMode.Error, CommsErrorType.CommsTimeout, CommsErrorOutput.LogOnly));
             }
         }
 

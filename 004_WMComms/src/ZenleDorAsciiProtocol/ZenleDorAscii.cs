@@ -792,7 +792,7 @@ namespace WMComms.ZenleDorAsciiProtocol
       {
         args.Address = starter.Address;
         args.State = StarterStatus.OFFLINE;
-        starter.ModelNumAvailable = starter.ModelNumAvailable; //This just goes to the setter (!!)
+        args.ModelNumberAvailable = starter.ModelNumAvailable;
         raise_StateChangeEvent(this, args);
       }
       // The list is cleared only after all events are raised, so handlers can still look starters
