@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using DataGridViewAutoFilter;
 using StarterTripEventLogger_LV2012;
+using WinMaster.Tests;
 using Xunit;
 
 namespace LogViewer.Tests
@@ -55,52 +56,13 @@ namespace LogViewer.Tests
             return (T)typeof(MainForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
         }
 
-        private const string CloseDialog = "close";
+        private const string CloseDialog = UiInput.Close;
 
-        /// <summary>
-        /// Runs a menu handler; each time another dialog opens, the next input is typed into it
-        /// with xdotool, as a user types ("text\n" types text then Return, "key:Tab Return"
-        /// presses keys), or CloseDialog closes it.
-        /// </summary>
+        /// <summary>Runs a menu handler, answering the dialogs it opens (UiInput).</summary>
         private void Click(string handler, params string[] inputs)
         {
-            int openForms = Application.OpenForms.Count;
-            System.Threading.Thread typist = new System.Threading.Thread(() =>
-            {
-                foreach (string input in inputs)
-                {
-                    DateTime until = DateTime.Now.AddSeconds(20);
-                    while (Application.OpenForms.Count <= openForms && DateTime.Now < until)
-                        System.Threading.Thread.Sleep(100);
-                    System.Threading.Thread.Sleep(700);
-                    Form dialog = Application.OpenForms[Application.OpenForms.Count - 1];
-                    if (input == CloseDialog)
-                        dialog.BeginInvoke(new Action(dialog.Close));
-                    else if (input.StartsWith("key:"))
-                        Xdotool("key " + input.Substring(4));
-                    else
-                    {
-                        Xdotool("type --delay 5 \"" + input.TrimEnd('\n') + "\"");
-                        if (input.EndsWith("\n"))
-                            Xdotool("key Return");
-                    }
-                    System.Threading.Thread.Sleep(700);
-                }
-            });
-            typist.IsBackground = true;
-            typist.Start();
             MethodInfo method = typeof(MainForm).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic);
-            method.Invoke(form, method.GetParameters().Length == 0 ? null : new object[] { form, EventArgs.Empty });
-            typist.Join(30000);
-            Application.DoEvents();
-        }
-
-        private static void Xdotool(string arguments)
-        {
-            using (System.Diagnostics.Process process = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("xdotool", arguments) { UseShellExecute = false }))
-            {
-                process.WaitForExit();
-            }
+            UiInput.Run(() => method.Invoke(form, method.GetParameters().Length == 0 ? null : new object[] { form, EventArgs.Empty }), inputs);
         }
 
         private DataGridView Grid

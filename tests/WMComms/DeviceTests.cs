@@ -172,6 +172,25 @@ namespace WinMaster.Tests.WMComms
         }
 
         [Fact]
+        public void AsciiSilentStarterAheadOfAnAnsweringOneKeepsTheProtocol()
+        {
+            using (DeviceLine line = new DeviceLine("ascii", "3"))
+            {
+                GoOnline("AP ASCII", line.HostPort);
+                comms.PollStarter(new NetStarterInfo(9, 10, 1, Template(), false, false));
+                comms.PollStarter(new NetStarterInfo(3, 10, 1, Template(), false, false));
+                DeviceLine.Wait(() => comms.IsStarterOnline(3));
+                lock (errors)
+                    Assert.DoesNotContain(CommsErrorType.CommsTimeout, errors);
+
+                // going offline reports each starter with its model flag, as read at connect
+                comms.SetMode(CommsMode.Offline);
+                DeviceLine.Wait(() => lastState.Address == 3 && lastState.State == StarterStatus.Offline);
+                Assert.True(lastState.ModelNumberAvailable);
+            }
+        }
+
+        [Fact]
         public void BinaryErrorReplyFailsTheParameterWrite()
         {
             using (DeviceLine line = new DeviceLine("binary", "20"))

@@ -1,0 +1,173 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using WinMaster;
+using WinMaster.Control;
+using WinMaster.Database;
+using WinMaster.Security;
+using WMComms;
+using WMDatabase;
+using Xunit;
+
+namespace WinMaster.Tests.WinMasterApp
+{
+    /// <summary>
+    /// WinMaster's jobs through DatabaseManager and the managers MainForm joins to it, with the
+    /// program's own message boxes and file dialogs answered as a user answers them.
+    /// </summary>
+    [Collection("UI")]
+    public class JobTests : IDisposable
+    {
+        private readonly string dataHome = Path.Combine(Path.GetTempPath(), "wmjob_" + Guid.NewGuid().ToString("N"));
+        private readonly string oldDataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+        private readonly DatabaseManager database;
+
+        public JobTests()
+        {
+            Directory.CreateDirectory(dataHome);
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome);
+            database = new DatabaseManager();
+            database.CreateStarterGroupRecord("Pumps");
+            Assert.True(database.SaveStarter(Starter("P1", 3), "Pumps"));
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", oldDataHome);
+            Directory.Delete(dataHome, true);
+        }
+
+        /// <summary>A starter of the shipped product 10, as CreateStarterDialog fills it in.</summary>
+        private static StarterRecord Starter(string name, int address)
+        {
+            ProductRecord product = Array.Find(DatabaseManager.ProductRecords, p => p.ProductCode == 10);
+            ParameterSet revision = product.ParameterSets[product.ParameterSets.Count - 1];
+            StarterRecord starter = new StarterRecord(10) { StarterName = name, StarterAddress = address, CommsEnabled = true };
+            starter.StarterParamSetVer = revision.VersionNumberStr;
+            starter.Model = revision.ModelRecords[0];
+            return starter;
+        }
+
+        private ParameterRecord FLC
+        {
+            get { return database.GetStarterRecord("P1", "Pumps").GetPrimaryParamSet().ParameterGroups[0].ParameterList[0]; }
+        }
+
+        [Fact]
+        public void DuplicateGroupNameIsRefusedAndAMovedStarterStaysMoved()
+        {
+            bool unique = true;
+            UiInput.Run(() => unique = database.ValidateGroupName("Pumps"), "key:Return");
+            Assert.False(unique);
+
+            database.CreateStarterGroupRecord("Fans");
+            database.MoveStarter("P1", "Pumps", "Fans");
+
+            DatabaseManager next = new DatabaseManager();
+            Assert.Contains("P1", next.GetStarterNames("Fans"));
+            Assert.DoesNotContain("P1", next.GetStarterNames("Pumps"));
+        }
+
+        [Fact]
+        public void GroupSavedToAFileLoadsBackAfterItWasDeleted()
+        {
+            string file = Path.Combine(dataHome, "pumps.sgr");
+            UiInput.Run(() => database.ExportStarterGroup("Pumps"), "key:ctrl+a", file + "\n");
+            Assert.True(File.Exists(file));
+            database.DeleteGroupRecord("Pumps");
+            Assert.DoesNotContain("Pumps", database.StarterGroupNames);
+
+            UiInput.Run(() => database.ImportStarterGroup(), file + "\n", "key:Return", "key:Return");
+            Assert.Equal(3, database.GetStarterRecord("P1", "Pumps").StarterAddress);
+        }
+
+        [Fact]
+        public void ResetToDefaultsPutsTheDefaultBackIntoThePrimarySet()
+        {
+            StarterRecord starter = database.GetStarterRecord("P1", "Pumps");
+            ParameterSet set = starter.GetPrimaryParamSet();
+            set.ParameterGroups[0].ParameterList[0].Setting = FLC.Default + 20;
+            database.UpdatePrimaryParamSet("Pumps", "P1", set);
+
+            UiInput.Run(() => database.ResetToDefaultParams("Pumps", "P1"), "key:Return");
+            Assert.Equal(FLC.Default, FLC.Setting);
+        }
+
+        [Fact]
+        public void CopiedParametersAreOnTheClipboardWithTheirValues()
+        {
+            UiInput.Run(() => CopyPrintManager.CopyParameters(database.GetStarterRecord("P1", "Pumps")), "key:Return");
+            string text = Clipboard.GetText();
+            Assert.Contains("P1", text);
+            Assert.Contains("Motor Full Load Current", text);
+            Assert.Contains((FLC.Default / 10.0).ToString("0.0"), text);
+        }
+
+        [Fact]
+        public void StarterTripAlarmDialogListsTheTripsOfTheChosenStarter()
+        {
+            using (StarterTripAlarmDialog dialog = new StarterTripAlarmDialog(new[] { 3 }, address => database.GetStarterRecordByAddress(address)))
+            {
+                ComboBox trips = (ComboBox)typeof(StarterTripAlarmDialog).GetField("comboBoxTrips", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(dialog);
+                Assert.Contains("Motor Overload", trips.Items.Cast<object>().Select(o => o.ToString()));
+            }
+        }
+
+        [Fact]
+        public void StarterControlSendsNothingWhileLockedAndOneCommandOnControlOnce()
+        {
+            List<StarterStatus> states = new List<StarterStatus>();
+            CommsManager comms = new CommsManager();
+            comms.StateChangeEvent += (s, e) => { lock (states) states.Add(e.State); };
+            comms.RegisterLogMessageDelegate(m => { });
+            comms.RegisterGetMessageDelegate(DatabaseManager.GetString);
+            comms.Initialise();
+            comms.SetProductList(DatabaseManager.ProductRecords);
+            Assert.True(comms.SetMode(CommsMode.Simulation));
+            comms.PollStarter(new NetStarterInfo(3, 10, 0, database.GetStarterRecord("P1", "Pumps").GetPrimaryParamSet(), false, false));
+            comms.SetActiveStarter(3);
+            Func<StarterStatus, bool> seen = state => { lock (states) return states.Contains(state); };
+            Pump(() => seen(StarterStatus.Ready));
+
+            UserInformation user = database.GetUserInfo();
+            StarterControl control = new StarterControl(comms, new StarterSecurity(database.GetUserInfo, database.SetUserInfo));
+            UiInput.Run(() => control.SendCommand(StarterCommand.Start, 3), "key:Return");
+            Pump(() => false, 2);
+            Assert.False(seen(StarterStatus.Starting));
+
+            user.UserAccessLevel = StarterAccess.ControlOnce;
+            control.SendCommand(StarterCommand.Start, 3);
+            Pump(() => seen(StarterStatus.Starting));
+            Assert.Equal(StarterAccess.MonitorOnly, user.UserAccessLevel);
+            comms.SetMode(CommsMode.Offline);
+        }
+
+        private static void Pump(Func<bool> condition, int seconds = 10)
+        {
+            DateTime until = DateTime.Now.AddSeconds(seconds);
+            while (!condition() && DateTime.Now < until)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+        }
+
+        [Fact]
+        public void UnlockTakesOnlyThePasswordAndGivesOneCommand()
+        {
+            UserInformation user = database.GetUserInfo();
+            StarterSecurity security = new StarterSecurity(database.GetUserInfo, database.SetUserInfo);
+
+            Assert.Equal(user.Hash, StarterSecurity.GetMD5Hash("softstarter", user.Salt));
+            Assert.NotEqual(user.Hash, StarterSecurity.GetMD5Hash("wrong", user.Salt));
+            Assert.Equal(StarterAccess.MonitorOnly, security.AccessLevel);
+
+            bool unlocked = false;
+            UiInput.Run(() => unlocked = security.UnlockStarter(), "softstarter\n", "key:Return");
+            Assert.True(unlocked);
+            Assert.Equal(StarterAccess.ControlOnce, user.UserAccessLevel);
+        }
+    }
+}
