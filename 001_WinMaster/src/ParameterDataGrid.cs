@@ -422,9 +422,10 @@ namespace WinMaster
                 case UNIT_INDEX_OPTION:
 
                     DataGridViewComboBoxCell cb = Rows[RowIndex].Cells[ColSetting.Index] as DataGridViewComboBoxCell;
-                    // The selected text's position in the list is turned back into a stored value
-                    // by adding Minimum, which undoes the offset applied in AddParameter.
-                    int newSetting = cb.Items.IndexOf(cb.Value.ToString());
+                    // The selected text's position in the cell's list (its DataSource) is turned
+                    // back into a stored value by adding Minimum, which undoes the offset applied
+                    // in AddParameter.
+                    int newSetting = ((System.Collections.IList)cb.DataSource).IndexOf(cb.Value.ToString());
                     pr.Setting = newSetting;
 
                     pr.Setting = pr.Minimum + newSetting;

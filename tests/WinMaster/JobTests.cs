@@ -96,6 +96,18 @@ namespace WinMaster.Tests.WinMasterApp
         }
 
         [Fact]
+        public void OptionPickedInTheParameterGridIsStoredAsItsPosition()
+        {
+            ParamGroupRecord group = database.GetStarterRecord("P1", "Pumps").GetPrimaryParamSet().ParameterGroups[0];
+            Type gridType = typeof(DatabaseManager).Assembly.GetType("WinMaster.ParameterDataGrid");
+            using (DataGridView grid = (DataGridView)Activator.CreateInstance(gridType, new System.Drawing.Size(600, 300), group, 0, false))
+            {
+                grid.Rows[1].Cells["ColSetting"].Value = "In-line";
+                Assert.Equal(1, group.ParameterList[1].Setting);
+            }
+        }
+
+        [Fact]
         public void CopiedParametersAreOnTheClipboardWithTheirValues()
         {
             UiInput.Run(() => CopyPrintManager.CopyParameters(database.GetStarterRecord("P1", "Pumps")), "key:Return");
