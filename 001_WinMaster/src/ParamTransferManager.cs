@@ -27,7 +27,9 @@ namespace WinMaster
         {
             paramTransferDlg = new ParamTransferDialog(true, address);
 
-            wmCommsRef.UploadParameters(ps, address);
+            // The transfer starts once the dialog shows, so that its end cannot close the dialog
+            // before it is open.
+            paramTransferDlg.Shown += delegate { wmCommsRef.UploadParameters(ps, address); };
 
             StatusLog.LogStatus(DatabaseManager.GetString("log_param_upload_start") + " " + address);
 
@@ -49,7 +51,7 @@ namespace WinMaster
 		{
 			paramTransferDlg = new ParamTransferDialog(false, address);
 
-			wmCommsRef.DownloadParameters(psTemplate, address, true); 
+			paramTransferDlg.Shown += delegate { wmCommsRef.DownloadParameters(psTemplate, address, true); };
 
 			StatusLog.LogStatus(DatabaseManager.GetString("log_param_download_start") + " " + address);
 
