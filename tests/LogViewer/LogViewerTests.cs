@@ -56,8 +56,6 @@ namespace LogViewer.Tests
             return (T)typeof(MainForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
         }
 
-        private const string CloseDialog = UiInput.Close;
-
         /// <summary>Runs a menu handler, answering the dialogs it opens (UiInput).</summary>
         private void Click(string handler, params string[] inputs)
         {
@@ -154,7 +152,7 @@ namespace LogViewer.Tests
             Assert.Equal(new[] { "Start", "Stop", "Protection" }, logs.Select(l => l.EventType));
             Assert.Equal("415", logs[0].Voltage);
 
-            Click("PrintReport_Trip", CloseDialog);
+            Click("PrintReport_Trip", UiInput.Close);
             Assert.Contains("Report holds 3 events", Field<TextBox>("textBoxLog").Text);
             Assert.Contains("Report generated", Field<TextBox>("textBoxLog").Text);
         }

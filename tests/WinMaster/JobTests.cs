@@ -79,7 +79,7 @@ namespace WinMaster.Tests.WinMasterApp
             database.DeleteGroupRecord("Pumps");
             Assert.DoesNotContain("Pumps", database.StarterGroupNames);
 
-            UiInput.Run(() => database.ImportStarterGroup(), file + "\n", "key:Return", "key:Return");
+            UiInput.Run(() => database.ImportStarterGroup(), file + "\n", "key:Return");
             Assert.Equal(3, database.GetStarterRecord("P1", "Pumps").StarterAddress);
         }
 
