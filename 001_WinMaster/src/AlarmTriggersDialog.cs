@@ -28,9 +28,10 @@ namespace WinMaster
             InitializeComponent();
 
             // Item order is the enum mapping. btnSetup_Click casts the selected index straight to
-            // AlarmTriggerType, so indexes 0 and 1 must match that enum's values.
+            // AlarmTriggerType, so indexes 0 to 2 must match that enum's values.
             comboBoxTriggers.Items.Add(DatabaseManager.GetString("dlg_alarm_trigger_starter_trip"));
             comboBoxTriggers.Items.Add(DatabaseManager.GetString("dlg_alarm_trigger_global_trip"));
+            comboBoxTriggers.Items.Add(DatabaseManager.GetString("dlg_alarm_trigger_network_error"));
 
             comboBoxTriggers.SelectedIndex = 0;
 

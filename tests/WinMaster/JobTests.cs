@@ -128,6 +128,18 @@ namespace WinMaster.Tests.WinMasterApp
         }
 
         [Fact]
+        public void AlarmTriggerDialogOffersTheNetworkErrorTrigger()
+        {
+            using (AlarmTriggersDialog dialog = new AlarmTriggersDialog())
+            {
+                ComboBox triggers = (ComboBox)typeof(AlarmTriggersDialog).GetField("comboBoxTriggers", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(dialog);
+                triggers.SelectedIndex = 2;
+                UiInput.Run(() => dialog.ShowDialog(), "key:Return");
+                Assert.Equal(WinMaster.Alarms.AlarmTriggerType.NetworkError, dialog.TriggerType);
+            }
+        }
+
+        [Fact]
         public void StarterControlSendsNothingWhileLockedAndOneCommandOnControlOnce()
         {
             List<StarterStatus> states = new List<StarterStatus>();
