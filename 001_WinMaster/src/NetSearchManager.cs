@@ -123,7 +123,9 @@ namespace WinMaster
 			// A fresh dialog per search, so a second search after the protocol switch does not
 			// reuse a closed form.
 			netSearchDialog = new NetSearchDialog();
-			this.wmCommsRef.StartNetSearch();
+			// The search starts once the dialog shows, so that its end cannot close the dialog
+			// before it is open.
+			netSearchDialog.Shown += delegate { this.wmCommsRef.StartNetSearch(); };
 			DialogResult dResult = netSearchDialog.ShowDialog();
 
 			if (dResult == DialogResult.Cancel)

@@ -191,6 +191,15 @@ namespace WinMaster.Tests.WMComms
         }
 
         [Fact]
+        public void BinaryStarterAtAnotherAddressIsLoggedWithoutTakingTheNetworkOffline()
+        {
+            comms.SetProtocol("AP Binary");
+            comms.PollStarter(new NetStarterInfo(3, 10, 1, Template(), false, false));
+            Assert.True(lastStatus.CommsError);
+            Assert.NotEqual(CommsMode.Offline, lastStatus.Mode);
+        }
+
+        [Fact]
         public void BinaryErrorReplyFailsTheParameterWrite()
         {
             using (DeviceLine line = new DeviceLine("binary", "20"))

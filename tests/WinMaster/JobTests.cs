@@ -140,6 +140,34 @@ namespace WinMaster.Tests.WinMasterApp
         }
 
         [Fact]
+        public void NetSearchSavesTheFoundStarterIntoTheChosenGroup()
+        {
+            using (WinMaster.Tests.WMComms.DeviceLine line = new WinMaster.Tests.WMComms.DeviceLine("binary", "20"))
+            {
+                CommsManager comms = new CommsManager();
+                comms.RegisterLogMessageDelegate(m => { });
+                comms.RegisterGetMessageDelegate(DatabaseManager.GetString);
+                comms.Initialise();
+                comms.SetProductList(DatabaseManager.ProductRecords);
+                comms.SetProtocol("AP Binary");
+                comms.SetComPort(line.HostPort);
+                comms.SetBaudRate(9600);
+                comms.SetNetworkParity(ParitySetting.NoParity);
+                Assert.True(comms.SetMode(CommsMode.Online));
+
+                // wired as MainForm wires it; 3 is known, the stand-in answers at 20
+                NetSearchManager search = new NetSearchManager(comms, new Settings());
+                search.GetModelRecord = database.GetModelRecord;
+                search.GetGroupNames = () => database.StarterGroupNames;
+                search.SaveNetStarter = (starter, group, last) => database.SaveStarter(starter, group);
+                search.ValidateProductCode = database.ValidateProductCode;
+                UiInput.Run(() => search.StartNetSearch(new[] { 3 }), "key:Return");
+                comms.SetMode(CommsMode.Offline);
+                Assert.NotNull(database.GetStarterRecord("20", "Pumps"));
+            }
+        }
+
+        [Fact]
         public void StarterControlSendsNothingWhileLockedAndOneCommandOnControlOnce()
         {
             List<StarterStatus> states = new List<StarterStatus>();

@@ -459,7 +459,7 @@ namespace WMComms.APBinary
                     message = message.Replace("[aa]", netStarterInfo.Address.ToString());
                     logMessageDelegate(message);
 
-                    NetworkStatusEventArgs nsargs = new NetworkStatusEventArgs(CommsMode.RS_NONE, CommsErrorType.CE_COMMS_ACTION, CommsErrorOutput.CO_LOGFILE);
+                    NetworkStatusEventArgs nsargs = new NetworkStatusEventArgs(CommsMode.NoChange, CommsErrorType.CE_COMMS_ACTION, CommsErrorOutput.CO_LOGFILE);
                     raise_NetworkStatusEvent(this, nsargs);
 
                 }
