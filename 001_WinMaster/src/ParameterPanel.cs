@@ -291,6 +291,9 @@ namespace WinMaster
             sixWireActive = sixWireFlag;
             activeParamSet = paramSet;
             WMDatabase.ParamGroupRecord[] paramGroupRecords = paramSet.ParameterGroups;
+            // Hidden before the old groups go, so that a focused grid on them takes the focus out
+            // of the tab control instead of onto a tab control with no pages.
+            tabControlParams.Hide();
             // remove the old groups
             tabControlParams.TabPages.Clear();
             Size size = tabControlParams.Size;
@@ -298,7 +301,6 @@ namespace WinMaster
             // Fixed page height regardless of the panel size.
             size.Height = 352;
             this.SuspendLayout();
-            tabControlParams.Hide();
             tabControlParams.SuspendLayout();
 
             // keep the group details for the error message if something goes wrong

@@ -168,6 +168,37 @@ namespace WinMaster.Tests.WinMasterApp
         }
 
         [Fact]
+        public void DownloadedParametersReplaceTheTabsWhileAGridHasTheFocus()
+        {
+            using (Form form = new Form())
+            {
+                ParameterPanel panel = new ParameterPanel(new System.Drawing.Size(620, 470), database.DistributorRcrd, changed => { });
+                form.Controls.Add(panel);
+                form.Show();
+                StarterRecord starter = database.GetStarterRecord("P1", "Pumps");
+                panel.SetStarter(starter, "Pumps");
+                DataGridView grid = FindGrid(panel);
+                grid.Focus();
+                Application.DoEvents();
+                // as MainForm does once a download has ended
+                panel.SetStarter(starter, "Pumps");
+                Application.DoEvents();
+                Assert.NotNull(FindGrid(panel));
+            }
+        }
+
+        private static DataGridView FindGrid(System.Windows.Forms.Control parent)
+        {
+            foreach (System.Windows.Forms.Control child in parent.Controls)
+            {
+                DataGridView grid = child as DataGridView ?? FindGrid(child);
+                if (grid != null)
+                    return grid;
+            }
+            return null;
+        }
+
+        [Fact]
         public void StarterControlSendsNothingWhileLockedAndOneCommandOnControlOnce()
         {
             List<StarterStatus> states = new List<StarterStatus>();
