@@ -117,7 +117,7 @@ namespace StarterDevice
             if (register != null)
             {
                 using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"HARDWARE\DEVICEMAP\SERIALCOMM"))
-                    key.SetValue("StarterDevice" + protocol, register);
+                    key.SetValue("StarterDevice " + register, register);
             }
             Console.WriteLine("StarterDevice: " + protocol + " on " + port + ", starters at " + addresses);
 
