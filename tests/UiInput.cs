@@ -7,7 +7,7 @@ namespace WinMaster.Tests
     /// <summary>
     /// Answers the dialogs a handler opens as a user does: each time another form opens, the next
     /// input is typed into it with xdotool ("text\n" types text then Return, "key:Tab Return"
-    /// presses keys), or Close closes it.
+    /// presses keys), or Close closes it; "FormType|..." waits for a form of that type.
     /// </summary>
     public static class UiInput
     {
@@ -18,10 +18,13 @@ namespace WinMaster.Tests
             int openForms = Application.OpenForms.Count;
             Thread typist = new Thread(() =>
             {
-                foreach (string input in inputs)
+                foreach (string entry in inputs)
                 {
+                    // "FormType|input" waits until a form of that type is the newest one
+                    string[] parts = entry.Split(new[] { '|' }, 2);
+                    string input = parts[parts.Length - 1];
                     DateTime until = DateTime.Now.AddSeconds(20);
-                    while (Application.OpenForms.Count <= openForms && DateTime.Now < until)
+                    while ((Application.OpenForms.Count <= openForms || (parts.Length == 2 && NewestFormType() != parts[0])) && DateTime.Now < until)
                         Thread.Sleep(100);
                     Thread.Sleep(700);
                     Form dialog = Application.OpenForms[Application.OpenForms.Count - 1];
@@ -45,6 +48,12 @@ namespace WinMaster.Tests
             action();
             typist.Join(30000);
             Application.DoEvents();
+        }
+
+        private static string NewestFormType()
+        {
+            try { return Application.OpenForms[Application.OpenForms.Count - 1].GetType().Name; }
+            catch (ArgumentOutOfRangeException) { return null; }
         }
 
         private static void Xdotool(string arguments)

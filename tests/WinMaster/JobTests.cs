@@ -161,7 +161,7 @@ namespace WinMaster.Tests.WinMasterApp
                 search.GetGroupNames = () => database.StarterGroupNames;
                 search.SaveNetStarter = (starter, group, last) => database.SaveStarter(starter, group);
                 search.ValidateProductCode = database.ValidateProductCode;
-                UiInput.Run(() => search.StartNetSearch(new[] { 3 }), "key:Return");
+                UiInput.Run(() => search.StartNetSearch(new[] { 3 }), "NetSearchResultsDialog|key:Return");
                 comms.SetMode(CommsMode.Offline);
                 Assert.NotNull(database.GetStarterRecord("20", "Pumps"));
             }
