@@ -212,6 +212,14 @@ namespace WinMaster
 		/// </summary>
 		private void OnNetSearchUpdate(Object sender, NetSearchEventArgs e)
 		{
+			// Raised on the comms thread; the dialog is only used on its own thread, as MainForm
+			// does with its controls.
+			NetSearchDialog dialog = netSearchDialog;
+			if (dialog != null && dialog.InvokeRequired)
+			{
+				dialog.Invoke(new WMComms.NetSearchHandler(OnNetSearchUpdate), sender, e);
+				return;
+			}
 			try
 			{
 				if (netSearchDialog != null)
