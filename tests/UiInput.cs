@@ -24,10 +24,10 @@ namespace WinMaster.Tests
                     string[] parts = entry.Split(new[] { '|' }, 2);
                     string input = parts[parts.Length - 1];
                     DateTime until = DateTime.Now.AddSeconds(20);
-                    while ((Application.OpenForms.Count <= openForms || (parts.Length == 2 && NewestFormType() != parts[0])) && DateTime.Now < until)
+                    while ((Application.OpenForms.Count <= openForms || (parts.Length == 2 && NewestForm()?.GetType().Name != parts[0])) && DateTime.Now < until)
                         Thread.Sleep(100);
                     Thread.Sleep(700);
-                    Form dialog = Application.OpenForms[Application.OpenForms.Count - 1];
+                    Form dialog = NewestForm();
                     // with no window manager the keys go to the window under the pointer
                     Xdotool("mousemove " + (dialog.Left + dialog.Width / 2) + " " + (dialog.Top + dialog.Height / 2));
                     if (input == Close)
@@ -50,9 +50,9 @@ namespace WinMaster.Tests
             Application.DoEvents();
         }
 
-        private static string NewestFormType()
+        private static Form NewestForm()
         {
-            try { return Application.OpenForms[Application.OpenForms.Count - 1].GetType().Name; }
+            try { return Application.OpenForms[Application.OpenForms.Count - 1]; }
             catch (ArgumentOutOfRangeException) { return null; }
         }
 

@@ -72,8 +72,10 @@ namespace WinMaster.Tests.WMComms
     }
 
     /// <summary>
-    /// CommsManager online as WinMaster drives it, for each protocol, against the stand-in.
+    /// CommsManager online as WinMaster drives it, for each protocol, against the stand-in. One
+    /// test at a time with the UI tests, whose net search runs the stand-in too.
     /// </summary>
+    [Collection("UI")]
     public class DeviceTests
     {
         private readonly CommsManager comms = new CommsManager();

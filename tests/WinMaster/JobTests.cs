@@ -144,11 +144,7 @@ namespace WinMaster.Tests.WinMasterApp
         {
             using (WinMaster.Tests.WMComms.DeviceLine line = new WinMaster.Tests.WMComms.DeviceLine("binary", "20"))
             {
-                CommsManager comms = new CommsManager();
-                comms.RegisterLogMessageDelegate(m => { });
-                comms.RegisterGetMessageDelegate(DatabaseManager.GetString);
-                comms.Initialise();
-                comms.SetProductList(DatabaseManager.ProductRecords);
+                CommsManager comms = NewComms();
                 comms.SetProtocol("AP Binary");
                 comms.SetComPort(line.HostPort);
                 comms.SetBaudRate(9600);
@@ -202,12 +198,8 @@ namespace WinMaster.Tests.WinMasterApp
         public void StarterControlSendsNothingWhileLockedAndOneCommandOnControlOnce()
         {
             List<StarterStatus> states = new List<StarterStatus>();
-            CommsManager comms = new CommsManager();
+            CommsManager comms = NewComms();
             comms.StateChangeEvent += (s, e) => { lock (states) states.Add(e.State); };
-            comms.RegisterLogMessageDelegate(m => { });
-            comms.RegisterGetMessageDelegate(DatabaseManager.GetString);
-            comms.Initialise();
-            comms.SetProductList(DatabaseManager.ProductRecords);
             Assert.True(comms.SetMode(CommsMode.Simulation));
             comms.PollStarter(new NetStarterInfo(3, 10, 0, database.GetStarterRecord("P1", "Pumps").GetPrimaryParamSet(), false, false));
             comms.SetActiveStarter(3);
@@ -225,6 +217,17 @@ namespace WinMaster.Tests.WinMasterApp
             Pump(() => seen(StarterStatus.Starting));
             Assert.Equal(StarterAccess.MonitorOnly, user.UserAccessLevel);
             comms.SetMode(CommsMode.Offline);
+        }
+
+        /// <summary>A CommsManager set up as MainForm sets it up, before a mode is chosen.</summary>
+        private static CommsManager NewComms()
+        {
+            CommsManager comms = new CommsManager();
+            comms.RegisterLogMessageDelegate(m => { });
+            comms.RegisterGetMessageDelegate(DatabaseManager.GetString);
+            comms.Initialise();
+            comms.SetProductList(DatabaseManager.ProductRecords);
+            return comms;
         }
 
         private static void Pump(Func<bool> condition, int seconds = 10)
