@@ -69,6 +69,15 @@ namespace WinMaster.Tests.WinMasterApp
             Assert.Equal(3, DatabaseManager.ProductRecords.Length);
             Assert.Equal("&File", DatabaseManager.GetString("menu_file"));
             Assert.Equal("A group named [gg] already exists", DatabaseManager.GetString("mb_group_name_unique"));
+            // each text holds the placeholders its code fills in
+            foreach (string use in new[] { "dlg_netsearch_mssg1 [nn]", "dlg_netsearch_mssg2 [nn]", "dlg_netsearch_mssg3 [nn]",
+                "mb_int_param_outof_range [i1] [i2]", "mb_time_param_outof_range [t1] [t2]", "mb_model_num_unavailable [ss] [aa]",
+                "mb_starter_name_unique [nn]", "mb_group_import_mssg [aa]", "mb_net_search_error2 [nn] [aa]" })
+            {
+                string[] parts = use.Split(' ');
+                for (int i = 1; i < parts.Length; i++)
+                    Assert.Contains(parts[i], DatabaseManager.GetString(parts[0]));
+            }
             Assert.NotNull(DatabaseManager.ApplicationIcon);
         }
 
