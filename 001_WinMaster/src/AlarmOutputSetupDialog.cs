@@ -62,6 +62,8 @@ namespace WinMaster
 
 			this.lblName.Text = DatabaseManager.GetString("dlg_alarm_output_name_lbl") + " " + alarmName;
 
+			SetDefaultAlarmOutputs();
+
 			// tell UI controls about existing settings
 			SetExistingAlarmOutputs(pOutput);
 
@@ -547,7 +549,7 @@ namespace WinMaster
 			}
 
 			// Check sound
-			if (checkBoxSound.Checked == true)
+			if ((checkBoxSound.Checked == true) && (checkBoxWindow.Checked == true))
 			{
 				output.PlaySound = true;
 				output.SoundFilePath = this.soundFilePath;
@@ -628,8 +630,8 @@ namespace WinMaster
 		/// </summary>
 		private void SetExistingAlarmOutputs(AlarmOutput pOutput)
 		{
-			// Sound and command line settings are read only when ShowWindow is true. When
-			// ShowWindow is false, every control keeps its designer state.
+			// Window and sound settings are read only when ShowWindow is true. When
+			// ShowWindow is false, those controls keep their current state.
 			if (pOutput.ShowWindow == true)
 			{
 				checkBoxWindow.Checked = true;
@@ -660,19 +662,19 @@ namespace WinMaster
 					byte loop = (byte)( (pOutput.LoopSound == true) ? 0 : 1);
 					radioBtnPlayOnce.Checked = (loop == 1);
 				}
-				if (pOutput.RunCommandLine == true)
+			}
+			if (pOutput.RunCommandLine == true)
+			{
+				checkBoxCmndLine.Checked = true;
+				textBoxCmndLine.Text = pOutput.CommandLineProcess;
+				if (pOutput.CommandLineArguments != null)
 				{
-					checkBoxCmndLine.Checked = true;
-					textBoxCmndLine.Text = pOutput.CommandLineProcess;
-					if (pOutput.CommandLineArguments != null)
-					{
-						textBoxCmndLineArgs.Text = pOutput.CommandLineArguments;
-					}
+					textBoxCmndLineArgs.Text = pOutput.CommandLineArguments;
 				}
-				else
-				{
-					checkBoxCmndLine.Checked = false;
-				}
+			}
+			else
+			{
+				checkBoxCmndLine.Checked = false;
 			}
 		}
 

@@ -140,6 +140,21 @@ namespace WinMaster.Tests.WinMasterApp
         }
 
         [Fact]
+        public void AlarmOutputEditedWithoutAWindowKeepsItsCommandLine()
+        {
+            WinMaster.Alarms.AlarmOutput output = new WinMaster.Alarms.AlarmOutput(WinMaster.Alarms.AlarmTriggerType.IndividualTrip);
+            output.RunCommandLine = true;
+            output.CommandLineProcess = "touch";
+            using (AlarmOutputSetupDialog dialog = new AlarmOutputSetupDialog("Pump trip", output, WinMaster.Alarms.AlarmTriggerType.IndividualTrip))
+            {
+                // OK pressed without changing anything
+                typeof(AlarmOutputSetupDialog).GetMethod("btnOk_Click", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(dialog, new object[] { null, EventArgs.Empty });
+                Assert.True(dialog.Output.RunCommandLine);
+                Assert.Equal("touch", dialog.Output.CommandLineProcess);
+            }
+        }
+
+        [Fact]
         public void NetSearchSavesTheFoundStarterIntoTheChosenGroup()
         {
             using (WinMaster.Tests.WMComms.DeviceLine line = new WinMaster.Tests.WMComms.DeviceLine("binary", "20"))
