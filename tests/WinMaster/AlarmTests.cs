@@ -75,6 +75,11 @@ namespace WinMaster.Tests.WinMasterApp
             manager.OnStarterStateChanged(5, StarterStatus.Tripped, 11);
             Assert.True(Fired("global"));
             Assert.Equal(AlarmOutputState.Off, alarms[0].Output.OutputState);
+
+            // a second trip before the reset: the reset clears both
+            manager.OnStarterStateChanged(5, StarterStatus.Tripped, 12);
+            manager.OnStarterStateChanged(5, StarterStatus.Ready, 0);
+            Assert.Equal(AlarmOutputState.Off, alarms[1].Output.OutputState);
         }
 
         [Fact]

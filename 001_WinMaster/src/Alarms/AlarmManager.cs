@@ -235,8 +235,8 @@ namespace WinMaster.Alarms
                 // note the starter address is the primary, as there may be multiple
                 // faults on a single starter
                 TrippedStarterRecord recordToRemove = null;
-                // Only the last record with this address is removed, so a starter faulted twice
-                // keeps one earlier record.
+                // Every record with this address is removed, so a starter faulted more than once
+                // keeps no earlier record.
                 foreach (TrippedStarterRecord record in this.trippedStarters)
                 {
                     if(record.Address == address)
@@ -247,7 +247,7 @@ namespace WinMaster.Alarms
 
                 if (recordToRemove != null)
                 {
-                    this.trippedStarters.Remove(recordToRemove);
+                    this.trippedStarters.RemoveAll(delegate(TrippedStarterRecord r) { return r.Address == address; });
                 }
             }
         }
