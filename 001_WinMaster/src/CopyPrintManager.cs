@@ -240,12 +240,11 @@ namespace WinMaster
             if (units == WMDatabase.ParamUnits.HOURS_MINS)
             {
                     // Do hh:mm
-                    remMins = value / 60;
-                    // Value is taken as seconds and split into minutes and seconds before it goes
-                    // into the DateTime.
-                    remSecs = value - (remMins * 60);
-                    DateTime hhmm = new DateTime(2007, 1, 1, 0, remMins, remSecs);
-                    text = hhmm.ToString("hh:mm");
+                    hrs = value / 3600;
+                    // Value is taken as seconds and split into hours and minutes; leftover
+                    // seconds are dropped.
+                    remMins = (value % 3600) / 60;
+                    text = hrs.ToString("00") + ":" + remMins.ToString("00");
             }
             else if (units == WMDatabase.ParamUnits.MINUTES)
             {
