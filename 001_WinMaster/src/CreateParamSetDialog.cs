@@ -571,6 +571,7 @@ namespace WinMaster
 				{
 					paramSetResult = new ParameterSet(txtBxName.Text, productCode);
 					paramSetResult.LanguageCultures = languageCultures;
+					paramSetResult.VersionNumberStr = selectedPSRevision;
 				}
 			}
 
@@ -600,6 +601,7 @@ namespace WinMaster
 			{
 				return;
 			}
+			selectedParamSet = selectedProduct.ParameterSets[comboBoxPSVersion.SelectedIndex];
 			comboBoxModels.Items.Clear();
 			foreach (ModelRecord model in selectedParamSet.ModelRecords)
 			{
