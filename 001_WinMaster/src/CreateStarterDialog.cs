@@ -284,7 +284,7 @@ namespace WinMaster
                 {
                     netAddress = int.Parse(this.comboBoxAddress.Text);
                     // Typed text is accepted only up to the item count, e.g. 99; a typed 0 passes
-                    // here and is not caught by the negative check below.
+                    // here and is caught by the lower-bound check below.
                     if (netAddress <= this.comboBoxAddress.Items.Count)
                         workingInt = true;
                 }
@@ -304,7 +304,7 @@ namespace WinMaster
                         inExisting = true;
             }
 
-            if (netAddress < 0)
+            if (netAddress < 1)
                 workingInt = false;
 
             String tempString = this.txtBxName.Text.Trim();
