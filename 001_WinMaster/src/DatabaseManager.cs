@@ -2421,8 +2421,9 @@ namespace WinMaster
                         }
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    WinMasterMessage.ShowError("Error reading starter database - " + ex.Message);
                     CreateNewStartersDB();
                 }
                 finally
