@@ -288,6 +288,11 @@ namespace WinMaster
 		/// </summary>
 		private void graphsToolStripMenuItem_Click(object sender, System.EventArgs e)
 		{
+			if (graphWindow != null)
+			{
+				graphWindow.Activate();
+				return;
+			}
 			StarterRecord starter = GetSelectedStarter();
 			if (starter != null)
 			{
