@@ -481,7 +481,8 @@ namespace WinMaster
 			int prodIndex = comboBoxProducts.SelectedIndex;
 
 			FillTripsListBox(DatabaseManager.ProductRecords[prodIndex].ProductCode);
-			comboBoxTrip.SelectedIndex = 0;
+			if (comboBoxTrip.Items.Count > 0)
+				comboBoxTrip.SelectedIndex = 0;
 		}
 
 		private void radioBtnTripCode_CheckedChanged(object sender, System.EventArgs e)
@@ -580,7 +581,8 @@ namespace WinMaster
 			groupBoxOutput.Text = DatabaseManager.GetString("dlg_global_alarm_output_hdr");
 			lblOutputMessage.Text = DatabaseManager.GetString("dlg_global_alarm_ouptut_mssg");
 			btnAlarmOutput.Text = DatabaseManager.GetString("dlg_global_alarm_output_btn");
-			lblOutput.Text = DatabaseManager.GetString("dlg_global_alarm_output_cfg");
+			if (alarmOutput == null)
+				lblOutput.Text = DatabaseManager.GetString("dlg_global_alarm_output_cfg");
 
 			this.btnOk.Text = DatabaseManager.GetString("dlg_ok");
 			this.btnCancel.Text = DatabaseManager.GetString("dlg_cancel");
