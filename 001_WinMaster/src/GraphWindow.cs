@@ -1243,6 +1243,12 @@ namespace WinMaster
 
         private void DisposeComponents()
         {
+            if (this.plotTimer != null)
+            {
+                this.plotTimer.Stop();
+                this.plotTimer.Tick -= new EventHandler(this.OnPlotTimerTick);
+                this.plotTimer.Dispose();
+            }
             if (this.components != null)
             {
                 this.components.Dispose();
