@@ -152,6 +152,7 @@ namespace WinMaster.Graphs
 				lblChannelName.Text = DatabaseManager.GetString("dlg_graphs_temperature");
 				break;
 			}
+			channelSetting.Name = lblChannelName.Text;
 		}
 
 		private void PanelChnlColour_Click(object sender, EventArgs e)
