@@ -68,12 +68,13 @@ namespace WinMaster.Graphs
             points[2] = new Point(0, 12);
             points[3] = new Point(0, 0);
 
-            SolidBrush brush = new SolidBrush(graphChannel.PlotColour);
+            using (SolidBrush brush = new SolidBrush(graphChannel.PlotColour))
+            using (GraphicsPath gp = new GraphicsPath())
+            {
+                gp.AddLines(points);
 
-            GraphicsPath gp = new GraphicsPath();
-            gp.AddLines(points);
-           
-            e.Graphics.FillPath(brush, gp);
+                e.Graphics.FillPath(brush, gp);
+            }
 
             // Recorded after filling, so it holds the colour actually drawn.
             this.lastDisplayColor = this.graphChannel.PlotColour;
