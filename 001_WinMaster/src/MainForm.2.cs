@@ -446,6 +446,12 @@ namespace WinMaster
             string auditString;
             StarterGroupRecord groupRecord;
 
+            if (this.InvokeRequired)
+            {
+                this.Invoke((MethodInvoker)delegate { this.StarterStateChanged(Address, newState, tripCode, modelNumAvailable); });
+                return;
+            }
+
             this.UpdatePanelProtocol();
 
             // Alarm handling runs through Invoke, so the alarm UI is updated on the UI thread.
@@ -513,7 +519,10 @@ namespace WinMaster
                             }
                         }
 
-                        treeViewManager.UpdateStarterState(groupRecord.GroupName, starterRecord.StarterName, StarterNodeState.Online);
+                        if (groupRecord != null)
+                        {
+                            treeViewManager.UpdateStarterState(groupRecord.GroupName, starterRecord.StarterName, StarterNodeState.Online);
+                        }
 
                         strState = DatabaseManager.GetString("starter_state_online");
                         break;
