@@ -200,6 +200,12 @@ namespace WinMaster
 			}
 			else
 			{
+				if (dResult == DialogResult.Abort)
+				{
+					// cancel the search (stop WMComms sending any more requests)
+					this.wmCommsRef.CancelNetSearch();
+					this.NetSearchActive = false;
+				}
 				if (apBinaryActive == false)
 					WinMasterMessage.ShowWarning(DatabaseManager.GetString("mb_net_search_no_starters"));
 			}
