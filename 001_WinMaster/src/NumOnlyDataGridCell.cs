@@ -9,13 +9,13 @@ namespace WinMaster
     class NumOnlyDataGridControl : DataGridViewTextBoxEditingControl
     {
         /// <summary>
-        /// Only a culture name containing "fr" gets a comma, so other comma-decimal cultures still
-        /// get a period.
+        /// A culture name containing "fr" gets a comma; other cultures get their own decimal
+        /// separator.
         /// </summary>
         public static string GetDecimalSeparator()
         {
             if (CultureInfo.CurrentCulture.Name.Contains("fr")) return ",";
-            return ".";
+            return CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
         }
     }
 
