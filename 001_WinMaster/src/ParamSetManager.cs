@@ -219,7 +219,10 @@ namespace WinMaster
                             retVal = false;
                         }
 
-                        selectedStarter.UpdatePrimaryParamSet(ps);
+                        if (retVal == true)
+                        {
+                            selectedStarter.UpdatePrimaryParamSet(ps);
+                        }
                     } // End of if same parameter set version
                 } // End of if Product types are the same
             } // End of if (ps != null)
