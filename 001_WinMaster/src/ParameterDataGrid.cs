@@ -238,9 +238,8 @@ namespace WinMaster
             int Units
         )
         {
-            // These are shared across the four conversions below, and hours is never reset. Once a
-            // value of an hour or more has been converted, later values under 3600 s still carry
-            // the earlier hours.
+            // These are shared across the four conversions below; hours is reset to zero for any
+            // value under 3600 s.
             int minutes = 0;
             int seconds = 0;
             int hours = 0;
@@ -304,6 +303,7 @@ namespace WinMaster
                 }
                 else
                 {
+                    hours = 0;
                     minutes = maxTime / 60;
                     seconds = maxTime - (minutes * 60);
                 }
@@ -332,6 +332,7 @@ namespace WinMaster
                 }
                 else
                 {
+                    hours = 0;
                     minutes = dfltTime / 60;
                     seconds = dfltTime - (minutes * 60);
                 }
@@ -360,6 +361,7 @@ namespace WinMaster
                 }
                 else
                 {
+                    hours = 0;
                     minutes = setting / 60;
                     seconds = setting - (minutes * 60);
                 }
@@ -570,9 +572,9 @@ namespace WinMaster
                                 sec = timeMax % 60;
                             }
 
-                            // This minimum text is built differently from the maximum's hour,
-                            // minute and second split.
-                            int minHourSecMin = (minVal / 3600) / 60;
+                            // The minimum text uses the same minute and second split as the
+                            // maximum.
+                            int minHourSecMin = (minVal % 3600) / 60;
                             int minHourSecSec = (minVal % 60) % 60;
 
                             completeValidation = false;
