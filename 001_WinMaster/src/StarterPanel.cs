@@ -379,10 +379,17 @@ namespace WinMaster
 				{
 					StarterState = sText;
 				}
+				else
+				{
+					lastDisplayStateText = sText;
+				}
 			}
-			// This runs whether or not the state changed, so it always holds the caption as it
-			// stands now.
-			lastDisplayStateText = StarterState;
+			// This runs whether or not the state changed, unless the locked message is showing,
+			// so it holds the state caption as it stands now.
+			if (!timeoutMessageActive)
+			{
+				lastDisplayStateText = StarterState;
+			}
 		}
 
 		/// <summary>
@@ -1049,9 +1056,12 @@ namespace WinMaster
 			{
 				result = false;
 
-				timeoutMessageActive = true;
 				// The current caption is saved here so MessageTimeout_Tick can put it back.
-				lastDisplayStateText = StarterState;
+				if (!timeoutMessageActive)
+				{
+					lastDisplayStateText = StarterState;
+				}
+				timeoutMessageActive = true;
 				StarterState = DatabaseManager.GetString("mb_starter_control_locked");
 				// The timer is created once and reused. Starting it again on another refused press
 				// restarts the full 1000 ms.

@@ -234,6 +234,22 @@ namespace WinMaster.Tests.WinMasterApp
             comms.SetMode(CommsMode.Offline);
         }
 
+        [Fact]
+        public void RefusedCommandShowsTheLockedMessageOnlyUntilItsTimeout()
+        {
+            StarterPanel panel = new StarterPanel(database.StarterPanelRec, new StarterSecurity(database.GetUserInfo, database.SetUserInfo));
+            panel.SetStarterState(StarterStatus.Ready);
+            // live data keeps reporting the same state, as MainForm passes it on
+            using (Timer liveData = new Timer { Interval = 100 })
+            {
+                liveData.Tick += (s, e) => panel.SetStarterState(StarterStatus.Ready);
+                liveData.Start();
+                UiInput.Run(() => typeof(StarterPanel).GetMethod("Start_Click", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(panel, new object[] { null, EventArgs.Empty }), "key:Return");
+                Pump(() => false, 2);
+            }
+            Assert.Equal(DatabaseManager.GetString("starter_state_ready"), panel.StarterState);
+        }
+
         /// <summary>A CommsManager set up as MainForm sets it up, before a mode is chosen.</summary>
         private static CommsManager NewComms()
         {
