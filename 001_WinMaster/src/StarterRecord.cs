@@ -37,6 +37,7 @@ namespace WinMaster
         {
             bool supportsParameters = true;
             this.name = obj.name;
+            this.commsProtocol = obj.commsProtocol;
             this.address = obj.address;
             this.prodTypeCode = obj.prodTypeCode;
             this.rs485ver = obj.rs485ver;
