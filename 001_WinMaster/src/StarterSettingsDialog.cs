@@ -388,9 +388,9 @@ namespace WinMaster
 				do
 				{
 					ModelRecord record = recordArray[num4];
-					// Compares by model name against the selected combo text. This throws if no
-					// model is selected, because SelectedIndex is then -1.
-					if (record.ModelName == this.comboBoxModel.Items[this.comboBoxModel.SelectedIndex].ToString())
+					// Compares by model name against the selected combo text. If no model is
+					// selected, SelectedIndex is -1 and no record matches.
+					if ((this.comboBoxModel.SelectedIndex >= 0) && (record.ModelName == this.comboBoxModel.Items[this.comboBoxModel.SelectedIndex].ToString()))
 					{
 						this.selectedModel = record;
 					} 	
@@ -486,7 +486,7 @@ namespace WinMaster
 			{
 				if (this.supportsParameters == true)
 				{
-					this.paramSetRevision = this.comboBoxPSRevision.Items[this.comboBoxPSRevision.SelectedIndex].ToString ();
+					this.paramSetRevision = (this.comboBoxPSRevision.SelectedIndex >= 0) ? this.comboBoxPSRevision.Items[this.comboBoxPSRevision.SelectedIndex].ToString () : this.primaryPS.VersionNumberStr;
 					// primaryPS may already have been replaced by the revision combo handler, so
 					// this compares it against the revision captured at construction.
 					if ((this.initialPSRevNum != this.primaryPS.VersionNumberStr) && (WinMasterMessage.ShowWarningOkCancel (DatabaseManager.GetString ("mb_param_rev_changed")) == DialogResult.Cancel))
