@@ -422,7 +422,8 @@ namespace WinMaster
             //Fill the trip combobox
             FillTripsListBox(starterRecord.ProductTypeCode);
 
-            comboBoxTrips.SelectedIndex = 0;
+            if (comboBoxTrips.Items.Count > 0)
+                comboBoxTrips.SelectedIndex = 0;
         }
 
         private void FillTripsListBox(int productCode)
@@ -531,7 +532,8 @@ namespace WinMaster
             {
                 this.comboBoxTrips.Enabled = true;
 
-                this.comboBoxTrips.SelectedIndex = 0;
+                if (this.comboBoxTrips.SelectedIndex < 0)
+                    this.comboBoxTrips.SelectedIndex = 0;
             }
             else
                 this.comboBoxTrips.Enabled = false;
