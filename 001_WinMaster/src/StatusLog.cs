@@ -31,27 +31,32 @@ namespace WinMaster
         {
           if (Monitor.TryEnter(logLock, 300))
           {
-            LogEventDelegate logEvent = LogEvent;
-
-            string text = GetDateTimeStr() + message;
-
-            if (logEvent != null)
-              logEvent(null, text);
-
-            fileString += text + "\r\n";
-
-            if (FileLineCnt < 1024)
-              FileLineCnt++;
-            else
+            try
             {
-              Int32 ln = fileString.IndexOf('\r');
-              fileString = fileString.Remove(0, ln + 2);
+              LogEventDelegate logEvent = LogEvent;
+
+              string text = GetDateTimeStr() + message;
+
+              if (logEvent != null)
+                logEvent(null, text);
+
+              fileString += text + "\r\n";
+
+              if (FileLineCnt < 1024)
+                FileLineCnt++;
+              else
+              {
+                Int32 ln = fileString.IndexOf('\r');
+                fileString = fileString.Remove(0, ln + 2);
+              }
+
+              if ((logWindow != null) && (logWindow.Visible == flag))
+                logWindow.LogText = fileString;
             }
-
-            if ((logWindow != null) && (logWindow.Visible == flag))
-              logWindow.LogText = fileString;
-
-            Monitor.Exit(logLock);
+            finally
+            {
+              Monitor.Exit(logLock);
+            }
           }
         }
 
