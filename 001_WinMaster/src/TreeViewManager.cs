@@ -79,10 +79,11 @@ namespace WinMaster
                 else
                 {
                     MessageBox.Show("No parent");
+                    TreeViewPtr.EndUpdate();
+                    return;
                 }
 
-                // If no parent was found, SelectedNode still holds the previously added node, or
-                // null, and that node is the one changed here.
+                // A parent was found, so SelectedNode is the starter node just added.
                 if (initialState == StarterNodeState.Online)
                 {
                     SelectedNode.ImageIndex = 1;
