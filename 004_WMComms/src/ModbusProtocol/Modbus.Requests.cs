@@ -92,7 +92,7 @@ namespace WMComms.ModbusProtocol
             {
                 starter = new NetStarter(request.Address, request.SixWireEnabled);
                 starter.ModelNumAvailable = true;
-                netStarters.Add(starter);
+                netStarters = new List<NetStarter>(netStarters) { starter };
             }
             if (!ReadHoldingRegisters(request.Address, Module1.PRODUCT_CODE_REG, 4, details))
             {
@@ -102,7 +102,7 @@ namespace WMComms.ModbusProtocol
             }
             if (details[0] != request.ProductCode)
             {
-                netStarters.Remove(starter);
+                netStarters = netStarters.FindAll(s => s != starter);
                 NetworkStatusEventArgs args = new NetworkStatusEventArgs(CommsMode.CommsError, CommsErrorType.IncompatibleStarter, CommsErrorOutput.AlertBox);
                 args.ErrorMessage = "Starter " + request.Address + " has product code " + details[0] + ", not " + request.ProductCode;
                 raise_NetworkStatusEvent(this, args);

@@ -793,7 +793,7 @@ namespace WMComms.ModbusProtocol
                 raise_StateChangeEvent(this, eChange);
             }
 
-            netStarters.Clear();
+            netStarters = new List<NetStarter>();
         }
 
         /// <summary>
@@ -853,7 +853,9 @@ namespace WMComms.ModbusProtocol
                     activeStarter = null;
                 }
 
-                netStarters.Remove(removeStarter);
+                var remainingStarters = new List<NetStarter>(netStarters);
+                remainingStarters.Remove(removeStarter);
+                netStarters = remainingStarters;
             }
 
             OnStarterOffline(starterAddress);
@@ -994,6 +996,7 @@ namespace WMComms.ModbusProtocol
                 else if (readBuffer[0] != txBuf[0])
                 {
                     logMessageDelegate("Modbus address response error. Expected = " + txBuf[0] + ". Result = " + readBuffer[0]);
+                    result = false;
                 }
                 else
                 {
@@ -1064,6 +1067,7 @@ namespace WMComms.ModbusProtocol
                         }
 
                         msg += " (" + mErrorCode + ") error response";
+                        result = false;
                         logMessageDelegate(msg);
                     }
                 }
@@ -1118,7 +1122,7 @@ namespace WMComms.ModbusProtocol
                         logMessageDelegate(logMessage);
                     }
 
-                    if (CheckCRC(rxBuf, rxLen - 3))
+                    if (CheckCRC(rxBuf, rxLen - 2))
                     {
                         RetVal = true;
                     }

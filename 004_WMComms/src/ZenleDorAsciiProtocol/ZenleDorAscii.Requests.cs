@@ -81,7 +81,7 @@ namespace WMComms.ZenleDorAsciiProtocol
                     FireStateChangeEvent(request.Address, StarterStatus.Offline, 0, false);
                     return;
                 }
-                netStarters.Add(starter);
+                netStarters = new List<NetStarter>(netStarters) { starter };
                 starter.StarterState = StarterStatus.Online;
                 FireStateChangeEvent(starter.Address, StarterStatus.Online, 0, true);
                 ReadLiveData(starter, true);
@@ -89,7 +89,7 @@ namespace WMComms.ZenleDorAsciiProtocol
             else
             {
                 // Kept in the list, so the round robin finds it when it answers.
-                netStarters.Add(starter);
+                netStarters = new List<NetStarter>(netStarters) { starter };
                 OnNoStarterResponse(starter, getMessageDelegate("log_no_response"));
                 // WinMaster may try the other AP protocol once the last starter to connect has
                 // gone unanswered like all before it.

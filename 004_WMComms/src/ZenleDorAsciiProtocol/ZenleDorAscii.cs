@@ -797,7 +797,7 @@ namespace WMComms.ZenleDorAsciiProtocol
       }
       // The list is cleared only after all events are raised, so handlers can still look starters
       // up while they run.
-      netStarters.Clear();
+      netStarters = new List<NetStarter>();
     }
 
     /// <summary>
@@ -864,7 +864,7 @@ namespace WMComms.ZenleDorAsciiProtocol
           // Removal and clearing activeStarter happen under one lock so the worker never reads a
           // starter that has just been removed as the active one.
           Monitor.Enter(activeStarterLock);
-          netStarters.Remove(starterToDisconnect);
+          netStarters = netStarters.FindAll(s => s != starterToDisconnect);
           if (starterToDisconnect == activeStarter)
           {
             activeStarter = null;
