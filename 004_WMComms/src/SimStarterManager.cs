@@ -119,6 +119,7 @@ namespace WMComms
 
             netPollIndex = 0;
             liveDataCntr = 0;
+            commsEnabled = true;
             statusTimer.Start();
         }
 
