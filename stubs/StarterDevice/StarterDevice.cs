@@ -179,7 +179,7 @@ namespace StarterDevice
         {
             int sum = 0;
             for (int i = 0; i < count; i++) sum += b[i];
-            return (0x100 - (sum & 0xFF)).ToString("X2");
+            return ((0x100 - (sum & 0xFF)) & 0xFF).ToString("X2");
         }
 
         static void ServeAscii()

@@ -70,6 +70,11 @@ namespace WinMaster.Tests.WMComms
 
             frame[2] = (byte)'1';
             Assert.False((bool)Call(ascii, "CheckLRC", frame, 4));
+
+            // 2 + 65 + 48 + 53 + 88 = 256: the checksum is "00"
+            byte[] even = { 0x02, (byte)'A', (byte)'0', (byte)'5', (byte)'X', 0, 0, 0x03 };
+            Call(ascii, "CalcLRC", even, 5);
+            Assert.Equal("00", new string(new[] { (char)even[5], (char)even[6] }));
         }
 
         [Fact]

@@ -477,8 +477,9 @@ namespace WMComms.ZenleDorAsciiProtocol
       var shutserialworker = serialThread;
       if (shutserialworker != null)
       {
-        // Unlike SetMode, serialThread is not cleared here, so later StartNetSearch or PollStarter
-        // calls will not start a new worker.
+        // As in SetMode, serialThread is cleared, so later StartNetSearch or PollStarter
+        // calls start a new worker.
+        serialThread = null;
         shutserialworker.Abort();
       }
     }
@@ -1157,7 +1158,7 @@ namespace WMComms.ZenleDorAsciiProtocol
       }
 
       //Calc and make sure its 1 byte with Bitwise AND
-      lrcVal = (0x100 - ((Bte2 + Bte1 + Last) & 0xFF));
+      lrcVal = (0x100 - ((Bte2 + Bte1 + Last) & 0xFF)) & 0xFF;
       lrcCalc = lrcVal.ToString("X2");
 
       if (lrcRec != lrcCalc)
@@ -1197,7 +1198,7 @@ namespace WMComms.ZenleDorAsciiProtocol
         Last = *(buffer + count);
       }
 
-      lrcVal = (0x100 - ((Bte2 + Bte1 + Last) & 0xFF));
+      lrcVal = (0x100 - ((Bte2 + Bte1 + Last) & 0xFF)) & 0xFF;
       // "X2" gives uppercase hex, which is the form CheckLRC expects from the starter.
       lrc = lrcVal.ToString("X2");
 
