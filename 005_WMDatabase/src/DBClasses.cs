@@ -753,6 +753,7 @@ namespace WMDatabase
         {
             this.functionName = obj.functionName;
             this.registerBitCount = obj.registerBitCount;
+            this.units = obj.units;
             this.startBitNumber = obj.startBitNumber;
             this.minValue = obj.minValue;
             this.maxValue = obj.maxValue;
