@@ -88,10 +88,10 @@ namespace WinMaster
 		// Methods
 		public StarterSettingsDialog (StarterRecord starter, ProductRecord product, int[] existingAddressList)
 		{ 
-			// The flag is set only after construction completes. If any step throws, the finally
+			// The constructed is set only after construction completes. If any step throws, the finally
 			// block disposes the half-built form.
-			bool flag = false;
-			int num1;
+			bool constructed = false;
+			int listAddress;
 			try
 			{
 				this.InitializeComponent ();
@@ -113,21 +113,19 @@ namespace WinMaster
 				} 
 				// Fills the address list with "1" to "99", so entry i holds address i + 1. Apply
 				// and the manual-entry check both rely on that mapping and on the count of 99.
-				num1 = 1;
+				listAddress = 1;
 				do
 				{
-					int num = num1;
-					this.comboBoxAddress.Items.Add(num.ToString());
+					this.comboBoxAddress.Items.Add(listAddress.ToString());
 					// Preselects the starter's current address. An address outside 1..99 leaves
 					// the combo with no selection.
-					if (num1 == starter.StarterAddress)
+					if (listAddress == starter.StarterAddress)
 					{
-						this.comboBoxAddress.SelectedIndex = num1 - 1;
+						this.comboBoxAddress.SelectedIndex = listAddress - 1;
 					} 
-					int num2 = 1;
-					num1 = num1 + num2;
+					listAddress = listAddress + 1;
 				}
-				while (num1 < 100);
+				while (listAddress < 100);
 				// Only starters that support parameters take their model list from the primary
 				// parameter set. The others use the product's own model list and have the revision
 				// controls disabled.
@@ -139,21 +137,21 @@ namespace WinMaster
 					// switches to a different set.
 					this.initialPSRevNum = set.VersionNumberStr;
 					this.checkBoxOverrideParamRev.Checked = starter.OverrideDetectedParamRev; 
-					int num3 = 0;
+					int setIndex = 0;
 					if (0 < product.ParameterSets.Count)
 					{
 						do
 						{
-							this.comboBoxPSRevision.Items.Add(product.ParameterSets[num3].VersionNumberStr);
+							this.comboBoxPSRevision.Items.Add(product.ParameterSets[setIndex].VersionNumberStr);
 							// Preselects the revision that matches the starter's primary set. If
 							// none matches, nothing is selected.
-							if (product.ParameterSets[num3].VersionNumberStr == this.primaryPS.VersionNumberStr)
+							if (product.ParameterSets[setIndex].VersionNumberStr == this.primaryPS.VersionNumberStr)
 							{
-								this.comboBoxPSRevision.SelectedIndex = num3;
+								this.comboBoxPSRevision.SelectedIndex = setIndex;
 							} 	
-							num3 = num3 + 1;
+							setIndex = setIndex + 1;
 						}
-						while (num3 < product.ParameterSets.Count);
+						while (setIndex < product.ParameterSets.Count);
 					} 	
 					this.FillModelsComboBox (this.primaryPS.ModelRecords, starter.Model);
 				} 
@@ -169,11 +167,11 @@ namespace WinMaster
 				// LoadText comes last because it moves labels using widths measured after the
 				// localized text is set.
 				this.LoadText (); 
-				flag = true;
+				constructed = true;
 			}
 			finally
 			{
-				if (!flag)
+				if (!constructed)
 				{
 					// Disposes the form only on the failure path of the constructor.
 					base.Dispose (true);
@@ -232,7 +230,7 @@ namespace WinMaster
 			this.lblAddress = new Label ();
 			this.lblModel = new Label ();
 			this.lblProductSetting = new Label ();
-			this.label1 = new Label ();
+			this.lblProduct = new Label ();
 			this.grpBxSettings.SuspendLayout ();
 			this.SuspendLayout ();
 			this.btnApply.Location = new Point (163, 260);
@@ -260,7 +258,7 @@ namespace WinMaster
 			this.grpBxSettings.Controls.Add (this.lblAddress);
 			this.grpBxSettings.Controls.Add (this.lblModel);
 			this.grpBxSettings.Controls.Add (this.lblProductSetting);
-			this.grpBxSettings.Controls.Add (this.label1);
+			this.grpBxSettings.Controls.Add (this.lblProduct);
 			this.grpBxSettings.Location = new Point (12, 12);
 			this.grpBxSettings.Name = "grpBxSettings";
 			this.grpBxSettings.Size = new Size (337, 237);
@@ -333,12 +331,12 @@ namespace WinMaster
 			this.lblProductSetting.Size = new Size (36, 13);
 			this.lblProductSetting.TabIndex = 1;
 			this.lblProductSetting.Text = "EMX3";
-			this.label1.AutoSize = true;
-			this.label1.Location = new Point (45, 24);
-			this.label1.Name = "label1";
-			this.label1.Size = new Size (47, 13);
-			this.label1.TabIndex = 0;
-			this.label1.Text = "Product:";
+			this.lblProduct.AutoSize = true;
+			this.lblProduct.Location = new Point (45, 24);
+			this.lblProduct.Name = "lblProduct";
+			this.lblProduct.Size = new Size (47, 13);
+			this.lblProduct.TabIndex = 0;
+			this.lblProduct.Text = "Product:";
 			this.AutoScaleDimensions = new SizeF (6f, 13f);
 			this.AutoScaleMode = AutoScaleMode.Font;
 			base.ClientSize = new Size (361, 294);
@@ -364,9 +362,9 @@ namespace WinMaster
 		private void btnApply_Click (object sender, EventArgs e)
 		{
 			this.selectedModel = null;
-			bool flag2;
-			int num1;
-			int num4;
+			bool addressValid;
+			int typedAddress;
+			int index;
 			ModelRecord[] recordArray;
 			if (this.supportsParameters == true)
 			{
@@ -376,94 +374,91 @@ namespace WinMaster
 			{
 				recordArray = this.selectedProduct.ModelRecords;
 			} 
-			num4 = 0;
-			string text2;
-			int[] numArray;
-			bool flag3;
-			int num2;
-			int num5;
-			int num3;
+			index = 0;
+			string message;
+			int[] addresses;
+			bool addressUsed;
+			int addressCount;
+			int existingAddress;
 			if (0 < recordArray.Length)
 			{
 				do
 				{
-					ModelRecord record = recordArray[num4];
+					ModelRecord record = recordArray[index];
 					// Compares by model name against the selected combo text. If no model is
 					// selected, SelectedIndex is -1 and no record matches.
 					if ((this.comboBoxModel.SelectedIndex >= 0) && (record.ModelName == this.comboBoxModel.Items[this.comboBoxModel.SelectedIndex].ToString()))
 					{
 						this.selectedModel = record;
 					} 	
-					num4 = num4 + 1;
+					index = index + 1;
 				}
-				while (num4 < recordArray.Length);
+				while (index < recordArray.Length);
 			} 	
 			if (this.selectedModel == null)
 			{
 				WinMasterMessage.ShowWarning (DatabaseManager.GetString ("mb_invalid_model_text"));
 				return;
 			} 
-			flag2 = true;
+			addressValid = true;
 			try
 			{
-				// Any parse failure or missing selection makes the address count as invalid, which
+				// Any parse failure or missing selection makes the address addressCount as invalid, which
 				// triggers the fallback to the typed text below.
 				this.address = int.Parse (this.comboBoxAddress.Items[this.comboBoxAddress.SelectedIndex].ToString ());
 			}
 			catch (Exception)
 			{
-				flag2 = false;
+				addressValid = false;
 			} 
 			if (this.address < 0)
 			{
-				flag2 = false;
+				addressValid = false;
 			} 
-			if (!flag2)
+			if (!addressValid)
 			{
 				try
 				{
-					// The typed text is accepted when it lies between 1 and the item count. With
+					// The typed text is accepted when it lies between 1 and the item addressCount. With
 					// 99 items, "42" is accepted and "150" or "0" is rejected.
-					num1 = int.Parse (this.comboBoxAddress.Text);
-					if ((num1 <= this.comboBoxAddress.Items.Count) && (num1 > 0))
+					typedAddress = int.Parse (this.comboBoxAddress.Text);
+					if ((typedAddress <= this.comboBoxAddress.Items.Count) && (typedAddress > 0))
 					{
-						this.address = num1;
-						flag2 = true;
+						this.address = typedAddress;
+						addressValid = true;
 					} 
 				}
 				catch (Exception)
 				{
 				} 
 			}
-			flag3 = false;
-			if (flag2 == true)
+			addressUsed = false;
+			if (addressValid == true)
 			{
-				numArray = this.existingAddresses;
-				num4 = 0;
-				num5 = numArray.Length;
-				if (0 < num5)
+				addresses = this.existingAddresses;
+				index = 0;
+				addressCount = addresses.Length;
+				if (0 < addressCount)
 				{
-					num2 = this.address;
 					do
 					{
-						num3 = numArray[num4];
+						existingAddress = addresses[index];
 						// An address counts as a clash only when another starter already uses it.
 						// Keeping the starter's own original address never triggers the warning.
-						if ((num3 == num2) && (num3 != this.OriginalAddress))
+						if ((existingAddress == this.address) && (existingAddress != this.OriginalAddress))
 						{
-							flag3 = true;
+							addressUsed = true;
 						} 
-						num4 = num4 + 1;
+						index = index + 1;
 					}
-					while (num4 < num5);
+					while (index < addressCount);
 				} 
-				if (flag3 == true)
+				if (addressUsed == true)
 				{
-					text2 = DatabaseManager.GetString ("mb_starter_exists_at_address");
-					int num6 = this.address;
+					message = DatabaseManager.GetString ("mb_starter_exists_at_address");
 					// "[nn]" in the localized text is replaced with the address. Choosing Cancel
 					// keeps the dialog open, and choosing OK accepts the duplicate.
-					if (WinMasterMessage.ShowWarningOkCancel (text2.Replace ("[nn]", num6.ToString ())) == DialogResult.Cancel)
+					if (WinMasterMessage.ShowWarningOkCancel (message.Replace ("[nn]", this.address.ToString ())) == DialogResult.Cancel)
 					{
 						return;
 					} 
@@ -514,8 +509,8 @@ namespace WinMaster
 		{
 			ParameterSet set;
 			IEnumerator<ParameterSet> enumerator;
-			string text1 = this.comboBoxPSRevision.Items[this.comboBoxPSRevision.SelectedIndex].ToString ();
-			if (this.primaryPS.VersionNumberStr != text1)
+			string revision = this.comboBoxPSRevision.Items[this.comboBoxPSRevision.SelectedIndex].ToString ();
+			if (this.primaryPS.VersionNumberStr != revision)
 			{
 				enumerator = this.selectedProduct.ParameterSets.GetEnumerator ();
 				if (enumerator.MoveNext ())
@@ -523,7 +518,7 @@ namespace WinMaster
 					do
 					{
 						set = enumerator.Current;
-						if (set.VersionNumberStr == text1)
+						if (set.VersionNumberStr == revision)
 						{
 							this.primaryPS = set;
 							this.FillModelsComboBox (set.ModelRecords, null);
@@ -543,27 +538,27 @@ namespace WinMaster
 		private void FillModelsComboBox (ModelRecord[] modelRecords, ModelRecord model)
 		{
 			this.comboBoxModel.Items.Clear ();
-			int num1 = 0;
+			int index = 0;
 			if (0 < modelRecords.Length)
 			{
 				do
 				{
-					ModelRecord record = modelRecords[num1];
+					ModelRecord record = modelRecords[index];
 					this.comboBoxModel.Items.Add(record.ModelName);
 					if (!(model == null))
 					{
 						if (record.ModelName == model.ModelName)
 						{
-							this.comboBoxModel.SelectedIndex = num1;
+							this.comboBoxModel.SelectedIndex = index;
 						} 
 					} 
 					else
 					{
 						this.comboBoxModel.SelectedIndex = 0;
 					} 
-					num1 = num1 + 1;
+					index = index + 1;
 				}
-				while (num1 < modelRecords.Length);
+				while (index < modelRecords.Length);
 			} 
 		} 
  
@@ -575,74 +570,25 @@ namespace WinMaster
 		/// </summary>
 		private void LoadText ()
 		{
-			int num5;
-			Point point4;
-			Point point5;
-			Point point6;
-			int num7;
-			Point point7;
-			Point point8;
-			int num9;
-			Point point9;
-			Point point10;
-			int num11;
-			Point point11;
-			Point point12;
-			int num13;
-			Point point13;
-			Point point14;
-			int num15;
-			Point point15;
-			Point point16;
-			int num16;
-			Point point17;
 			this.Text = DatabaseManager.GetString ("dlg_starter_settings_title");
 			this.grpBxSettings.Text = DatabaseManager.GetString ("dlg_starter_settings_hdr");
-			this.label1.Text = DatabaseManager.GetString ("dlg_starter_settings_product");
-			point17 = this.label1.Location;
-			point16 = this.lblProductSetting.Location;
-			num16 = (-6 - this.label1.Width);
-			Point point18 = new Point (point16.X + num16, point17.Y);
-			this.label1.Location = point18;
+			this.lblProduct.Text = DatabaseManager.GetString ("dlg_starter_settings_product");
+			this.lblProduct.Location = new Point (this.lblProductSetting.Location.X - 6 - this.lblProduct.Width, this.lblProduct.Location.Y);
 			this.lblName.Text = DatabaseManager.GetString ("dlg_starter_settings_name");
-			point15 = this.lblName.Location;
-			point14 = this.txtBxName.Location;
-			num15 = (-6 - this.lblName.Width);
-			Point point19 = new Point (point14.X + num15, point15.Y);
-			this.lblName.Location = point19;
+			this.lblName.Location = new Point (this.txtBxName.Location.X - 6 - this.lblName.Width, this.lblName.Location.Y);
 			this.lblAddress.Text = DatabaseManager.GetString ("dlg_starter_settings_address");
-			point13 = this.lblAddress.Location;
-			point12 = this.comboBoxAddress.Location;
-			num13 = (-6 - this.lblAddress.Width);
-			Point point20 = new Point (point12.X + num13, point13.Y);
-			this.lblAddress.Location = point20;
+			this.lblAddress.Location = new Point (this.comboBoxAddress.Location.X - 6 - this.lblAddress.Width, this.lblAddress.Location.Y);
 			this.lblModel.Text = DatabaseManager.GetString ("dlg_starter_settings_model");
-			point11 = this.lblModel.Location;
-			point10 = this.comboBoxModel.Location;
-			num11 = (-6 - this.lblModel.Width);
-			Point point21 = new Point (point10.X + num11, point11.Y);
-			this.lblModel.Location = point21;
+			this.lblModel.Location = new Point (this.comboBoxModel.Location.X - 6 - this.lblModel.Width, this.lblModel.Location.Y);
 			this.lblParamSet.Text = DatabaseManager.GetString ("dlg_starter_settings_param_rev");
-			point9 = this.lblParamSet.Location;
-			point8 = this.comboBoxPSRevision.Location;
-			num9 = (-6 - this.lblParamSet.Width);
-			Point point22 = new Point (point8.X + num9, point9.Y);
-			this.lblParamSet.Location = point22;
+			this.lblParamSet.Location = new Point (this.comboBoxPSRevision.Location.X - 6 - this.lblParamSet.Width, this.lblParamSet.Location.Y);
 			this.checkBoxOverrideParamRev.Text = DatabaseManager.GetString ("dlg_starter_settings_override_rev");
-			point7 = this.checkBoxOverrideParamRev.Location;
-			point6 = this.comboBoxPSRevision.Location;
 			// The two checkboxes are right-aligned to the right edge of the revision combo. That
 			// combo is at X=198 and 121 wide, so its right edge is 319; a 205-wide checkbox is
 			// placed at X=114.
-			num7 = (point6.X - this.checkBoxOverrideParamRev.Width);
-			Point point23 = new Point (this.comboBoxPSRevision.Width + num7, point7.Y);
-			this.checkBoxOverrideParamRev.Location = point23;
+			this.checkBoxOverrideParamRev.Location = new Point (this.comboBoxPSRevision.Location.X + this.comboBoxPSRevision.Width - this.checkBoxOverrideParamRev.Width, this.checkBoxOverrideParamRev.Location.Y);
 			this.checkBoxSixWire.Text = DatabaseManager.GetString ("dlg_starter_settings_inside_delta");
-			point5 = this.checkBoxSixWire.Location;
-			point4 = this.comboBoxPSRevision.Location;
-			num5 = (point4.X - this.checkBoxSixWire.Width);
-			Point point24 = new Point (this.comboBoxPSRevision.Width + num5, point5.Y);
-			this.checkBoxSixWire.Location = point24;
+			this.checkBoxSixWire.Location = new Point (this.comboBoxPSRevision.Location.X + this.comboBoxPSRevision.Width - this.checkBoxSixWire.Width, this.checkBoxSixWire.Location.Y);
 			this.btnApply.Text = DatabaseManager.GetString ("dlg_apply");
 			this.btnCancel.Text = DatabaseManager.GetString ("dlg_cancel");
 		} 
@@ -654,7 +600,7 @@ namespace WinMaster
 		private Label lblAddress; 
 		private Label lblModel; 
 		private Label lblProductSetting; 
-		private Label label1; 
+		private Label lblProduct; 
 		private ComboBox comboBoxModel; 
 		private ComboBox comboBoxAddress; 
 		private Label lblName; 
