@@ -37,8 +37,8 @@ namespace WinMaster
 		// Methods
 		public NetSearchDialog ()
 		{ 
-			// The form is disposed only if construction throws before the flag is set.
-			bool flag = false;
+			// The form is disposed only if construction throws before constructed is set.
+			bool constructed = false;
 			try
 			{
 				this.InitializeComponent ();
@@ -50,11 +50,11 @@ namespace WinMaster
 				this.btnCancel.Text = DatabaseManager.GetString ("dlg_cancel");
 				this.btnStop.Text = DatabaseManager.GetString ("dlg_netsearch_stop_btn");
 				this.progBarSearch.Value = 0;
-				flag = true;
+				constructed = true;
 			}
 			finally
 			{
-				if (!flag)
+				if (!constructed)
 				{
 					base.Dispose (true);
 				}	
@@ -68,9 +68,6 @@ namespace WinMaster
 		/// </summary>
 		public void AddressSearched (int address, [MarshalAs(UnmanagedType.U1)] bool newStarterFound, [MarshalAs(UnmanagedType.U1)] bool existingStarterFound)
 		{
-			string text1;
-			string text2;
-			string text3;
 			if (newStarterFound == true)
 			{
 				this.newStarterCnt = this.newStarterCnt + 1;
@@ -79,15 +76,9 @@ namespace WinMaster
 			{
 				this.existingStarterCnt = this.existingStarterCnt + 1;
 			} 
-			text1 = DatabaseManager.GetString ("dlg_netsearch_mssg1");
-			int num1 = address;
-			this.lblMessage.Text = text1.Replace ("[nn]", num1.ToString ());
-			text2 = DatabaseManager.GetString ("dlg_netsearch_mssg2");
-			int num2 = this.newStarterCnt;
-			this.lblMessage2.Text = text2.Replace ("[nn]", num2.ToString ());
-			text3 = DatabaseManager.GetString ("dlg_netsearch_mssg3");
-			int num3 = this.existingStarterCnt;
-			this.lblMessage3.Text = text3.Replace ("[nn]", num3.ToString ());
+			this.lblMessage.Text = DatabaseManager.GetString ("dlg_netsearch_mssg1").Replace ("[nn]", address.ToString ());
+			this.lblMessage2.Text = DatabaseManager.GetString ("dlg_netsearch_mssg2").Replace ("[nn]", this.newStarterCnt.ToString ());
+			this.lblMessage3.Text = DatabaseManager.GetString ("dlg_netsearch_mssg3").Replace ("[nn]", this.existingStarterCnt.ToString ());
 			// Scales the address to a percentage of 99. Address 99 gives 100 and address 50 gives
 			// 50. An address above 99 would exceed the bar's default maximum of 100, and
 			// ProgressBar then throws.
