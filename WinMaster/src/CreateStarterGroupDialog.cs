@@ -407,12 +407,11 @@ namespace WinMaster
         {
             // One handler serves both radio buttons. Unchecking manual entry also fires this, so
             // the else branch covers the empty-group case.
-            bool flag = true;
-            bool isManual = (this.radBtnManualEnter.Checked == flag);
+            bool isManual = this.radBtnManualEnter.Checked;
             if (isManual)
             {
-                this.chkBxEnableStarters.Enabled = flag;
-                this.dataGridViewStarters.Enabled = flag;
+                this.chkBxEnableStarters.Enabled = true;
+                this.dataGridViewStarters.Enabled = true;
                
                 // Each branch builds a new header style rather than editing a shared one, so all
                 // five headers switch colour together.
@@ -838,7 +837,6 @@ namespace WinMaster
         {
             // Adds one record per entered row, in grid order, to StarterRecords. A second call
             // appends to the records already there rather than replacing them.
-            bool flag = true;
             if (StarterRecords == null)
             {
                 StarterRecords = new StarterRecord[0];
@@ -895,7 +893,7 @@ namespace WinMaster
                                 // new set.
                                 ParameterSet tmpParamSet = new ParameterSet(psToCopy);
                                 tmpParamSet.Name = "Parameter set 1";
-                                tmpParamSet.PrimaryParamSet = flag;
+                                tmpParamSet.PrimaryParamSet = true;
 
                                 // Every parameter flagged as FLC takes its default, setting,
                                 // range, decimal places and multiplier from the chosen model.
@@ -937,7 +935,7 @@ namespace WinMaster
                     }
 
                     // The checkbox decides communication and overrides the true set above.
-                    if (this.chkBxEnableStarters.Checked == flag)
+                    if (this.chkBxEnableStarters.Checked)
                     {
                         starter.CommsEnabled = true;
                     }

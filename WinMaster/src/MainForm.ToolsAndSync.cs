@@ -395,7 +395,6 @@ namespace WinMaster
 		/// </summary>
 		private void OnSixWireChanged(StarterRecord starter)
 		{
-			bool highValue = true;
 
 			// Update image
 			starterInfoPanel.SetStarterInfo(databaseManager.GetProductImage(starter.ProductTypeCode), starter);
@@ -407,7 +406,7 @@ namespace WinMaster
 			dbStarterRec.SixWireEnabled = starter.SixWireEnabled;
 
 			//Update starter parameters if Inside Delta Connection has been enabled
-			if (starter.SixWireEnabled == highValue)
+			if (starter.SixWireEnabled)
 			{
 				if (commsController != null) commsController.UpdateSixWireFlag(starter.StarterAddress, true);
 				WinMasterMessage.ShowWarning(DatabaseManager.GetString("mb_max_flc_increased"));
@@ -518,9 +517,8 @@ namespace WinMaster
 		/// </summary>
 		private void SyncLEDFlashTick(object sender, EventArgs eventArgs)
 		{
-			bool highValue = true;
             //Check the state of the syncLedOn flag and update the sync mode status bar accordingly
-            if (syncLedOn == highValue)
+            if (syncLedOn)
 			{
                 //If the syncLedOn flag is true turn the LED off using the second flash LED image and make the timer shorter
                 lblSyncMode.Image = imageListStatusBar.Images[2];
@@ -564,11 +562,10 @@ namespace WinMaster
 		/// </summary>
 		private void OnSingleParameterUploaded(object sender, ParamUploadEventArgs e)
 		{
-			bool highValue = true;
 			string logMessage;
 			// Anything other than a completed upload without an error is logged as a failure,
 			// including an upload that has not completed.
-			if (e.UploadComplete == highValue && e.UploadError == false)
+			if (e.UploadComplete && e.UploadError == false)
 			{
 				//Log upload go
 				logMessage = DatabaseManager.GetString("log_single_param_upload_ok");
@@ -621,10 +618,9 @@ namespace WinMaster
 
 		private void copyParametersToClipboardToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			bool highValue = true;  //Used fro validation to check if the flag is not equal to bool high value
 			// Parameters are copied only when the panel values pass validation; the starter is
 			// then read from the database, not from the panel.
-			if(parameterPanel.ValidateParameters() == highValue)
+			if(parameterPanel.ValidateParameters())
 			{	
 				//Need to pass through starter record
 				string starterName = treeViewManager.SelectedStarterName;
@@ -636,8 +632,7 @@ namespace WinMaster
 
 		private void printParametersToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			bool highValue = true;  //Used fro validation to check if the flag is not equal to bool high value
-			if(parameterPanel.ValidateParameters() == highValue)
+			if(parameterPanel.ValidateParameters())
 			{	
 				//Need to pass through starter record
 				string starterName = treeViewManager.SelectedStarterName;

@@ -25,8 +25,6 @@ namespace WinMaster
 
         static public void LogStatus(string message)
         {
-        bool flag = true;
-
         try
         {
           if (Monitor.TryEnter(logLock, 300))
@@ -50,7 +48,7 @@ namespace WinMaster
                 fileString = fileString.Remove(0, ln + 2);
               }
 
-              if ((logWindow != null) && (logWindow.Visible == flag))
+              if ((logWindow != null) && logWindow.Visible)
                 logWindow.LogText = fileString;
             }
             finally
@@ -69,12 +67,10 @@ namespace WinMaster
 
         public static void ShowLogWindow()
         {
-        bool tf = true;
-
         if (logWindow == null)
           logWindow = new LogWindow();
 
-        if (logWindow.IsDisposed == tf)
+        if (logWindow.IsDisposed)
           logWindow = new LogWindow();
 
         if (logWindow.Visible == false)

@@ -89,8 +89,6 @@ namespace WinMaster.Alarms
 
         public void OnStarterStateChanged(int address, StarterStatus newState, int tripCode)
         {
-            bool isEnabled = true;
-
             if (alarms != null)
             {
                 if (newState == StarterStatus.Faulted)
@@ -103,17 +101,17 @@ namespace WinMaster.Alarms
 
                     foreach (Alarm alarm in alarms)
                     {
-                        if (alarm.Enabled == isEnabled)
+                        if (alarm.Enabled)
                         {
                             if (alarm.StarterAddress == address && alarm.Trigger.TriggerType == AlarmTriggerType.IndividualTrip)
                             {
                                 // A specific trip code match is checked first; any-trip is the
                                 // fallback when the code differs.
-                                if (alarm.Trigger.TriggerOnTripCode == isEnabled && alarm.Trigger.TripCode == tripCode)
+                                if (alarm.Trigger.TriggerOnTripCode && alarm.Trigger.TripCode == tripCode)
                                 {
                                     alarm.Output.ActivateAlarm(alarm.Name);
                                 }
-                                else if (alarm.Trigger.TriggerOnAnyTrip == isEnabled)
+                                else if (alarm.Trigger.TriggerOnAnyTrip)
                                 {
                                     alarm.Output.ActivateAlarm(alarm.Name);
                                 }
@@ -124,7 +122,7 @@ namespace WinMaster.Alarms
                                 // address.
                                 if (record.ProductTypeCode == alarm.Trigger.ProductCode)
                                 {
-                                    if (alarm.Trigger.TriggerOnAnyTrip == isEnabled)
+                                    if (alarm.Trigger.TriggerOnAnyTrip)
                                     {
                                         alarm.Output.ActivateAlarm(alarm.Name);
                                     }
@@ -150,8 +148,8 @@ namespace WinMaster.Alarms
                             // StarterTrip alarms reset here whether or not they are enabled.
                             if (alarm.StarterAddress == address && alarm.Output.OutputState != AlarmOutputState.Off)
                             {
-                                if (alarm.Trigger.TriggerOnTripCode == isEnabled ||
-                                    alarm.Trigger.TriggerOnAnyTrip == isEnabled)
+                                if (alarm.Trigger.TriggerOnTripCode ||
+                                    alarm.Trigger.TriggerOnAnyTrip)
                                 {
                                     alarm.Output.ResetAlarm();
                                 }
@@ -167,7 +165,7 @@ namespace WinMaster.Alarms
                             {
                                 foreach (TrippedStarterRecord tripped in this.trippedStarters)
                                 {
-                                    if (alarm.Trigger.TriggerOnAnyTrip == isEnabled)
+                                    if (alarm.Trigger.TriggerOnAnyTrip)
                                     {
                                         if (tripped.ProductCode == alarm.Trigger.ProductCode)
                                         {
@@ -198,11 +196,9 @@ namespace WinMaster.Alarms
         /// </summary>
         public void OnNetworkError(CommsErrorType commsError)
         {
-            bool isEnabled = true;
-
             foreach (Alarm alarm in alarms)
             {
-                if (alarm.Enabled == isEnabled)
+                if (alarm.Enabled)
                 {
                     if (alarm.Trigger.TriggerType == AlarmTriggerType.NetworkError)
                     {
