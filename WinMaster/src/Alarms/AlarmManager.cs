@@ -230,21 +230,9 @@ namespace WinMaster.Alarms
                 // Find the tripped record based on starter address, 
                 // note the starter address is the primary, as there may be multiple
                 // faults on a single starter
-                TrippedStarterRecord recordToRemove = null;
                 // Every record with this address is removed, so a starter faulted more than once
                 // keeps no earlier record.
-                foreach (TrippedStarterRecord record in this.trippedStarters)
-                {
-                    if(record.Address == address)
-                    {
-                        recordToRemove = record;
-                    }
-                }
-
-                if (recordToRemove != null)
-                {
-                    this.trippedStarters.RemoveAll(delegate(TrippedStarterRecord r) { return r.Address == address; });
-                }
+                this.trippedStarters.RemoveAll(delegate(TrippedStarterRecord r) { return r.Address == address; });
             }
         }
 
