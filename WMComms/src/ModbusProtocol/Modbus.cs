@@ -853,9 +853,7 @@ namespace WMComms.ModbusProtocol
                     activeStarter = null;
                 }
 
-                var remainingStarters = new List<NetStarter>(netStarters);
-                remainingStarters.Remove(removeStarter);
-                netStarters = remainingStarters;
+                netStarters = netStarters.FindAll(s => s != removeStarter);
             }
 
             OnStarterOffline(starterAddress);
