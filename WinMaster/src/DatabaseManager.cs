@@ -1457,6 +1457,7 @@ namespace WinMaster
                 // Read the binary sgr file from the selected location
                 FileStream fs = new FileStream(openDlg.FileName, FileMode.Open, FileAccess.Read, FileShare.None);
                 BinaryFormatter format = new BinaryFormatter();;
+                format.Binder = new RecordFileBinder();
 
                 try
                 {

@@ -115,6 +115,7 @@ namespace WinMaster
                             //Read Binary File
                             BinaryFormatter bf;
                             bf = new BinaryFormatter();
+                            bf.Binder = new RecordFileBinder();
                             ps = bf.Deserialize(sStream) as ParameterSet;
                         }
                     }

@@ -81,6 +81,15 @@ namespace WinMaster.Tests.WinMasterApp
 
             UiInput.Run(() => database.ImportStarterGroup(), file + "\n", "key:Return");
             Assert.Equal(3, database.GetStarterRecord("P1", "Pumps").StarterAddress);
+
+            // A group file that holds a type WinMaster does not write is refused.
+            StarterGroupRecord foreign = database.GetStarterGroupRecord("Pumps");
+            foreign.GroupName = "Foreign";
+            foreign.Starters[0].ParameterSets.Add(new Version(1, 0));
+            using (FileStream stream = File.Create(file))
+                new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(stream, foreign);
+            UiInput.Run(() => database.ImportStarterGroup(), file + "\n", "key:Return");
+            Assert.DoesNotContain("Foreign", database.StarterGroupNames);
         }
 
         [Fact]
