@@ -815,13 +815,12 @@ namespace WinMaster
                     {
                         if (pSet.VersionNumberStr == ssd.ParamSetRevision)
                         {
-                            ps = pSet;
+                            ps = new WMDatabase.ParameterSet(pSet);
                         }
                     }                                      
 
-                    // ps is the object held in product.ParameterSets and is not copied here. So
-                    // these edits, including the FLC limits below, are made on that product-level
-                    // set as well as on the starter.
+                    // ps is a copy of the product's set, so these edits, including the FLC limits
+                    // below, are made on the starter's set only.
                     ps.Name = "Default";
                     ps.PrimaryParamSet = true;
                     // Each full-load-current parameter takes its default, setting, range, decimal
