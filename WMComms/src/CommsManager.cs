@@ -96,14 +96,15 @@ namespace WMComms
             else if (mode == CommsMode.Normal)
             {
                 // When leaving simulation this asks the simulator itself, which is still the
-                // active protocol, to go Normal; the result stays false on this path.
-                if (this.simStarterActive) //then reinstate 'normal' protocol and switch off SimStarter
+                // active protocol, to go Normal, which stops it; SetProtocol puts the real protocol
+                // in its place when WinMaster goes online.
+                if (this.simStarterActive) //then switch off SimStarter
                 {
                     e = new NetworkStatusEventArgs(CommsMode.Normal);
                     
                     // Assumes a protocol exists, which holds once simStarterActive is set because
                     // SetMode(Simulation) always creates one.
-                    this.activeProtocol.SetMode(CommsMode.Normal);
+                    result = this.activeProtocol.SetMode(CommsMode.Normal);
                     this.simStarterActive = false;
 
                     this.raise_NetworkStatusEvent(this, e);                                        

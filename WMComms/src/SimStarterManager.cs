@@ -52,13 +52,12 @@ namespace WMComms
         // called when operating mode changed
         public bool SetMode(CommsMode mode)
         {
-            // if simulation then stop live data sent by simulated starter
-            if (mode == CommsMode.Simulation)
+            // if leaving simulation then stop live data sent by simulated starter
+            if (mode != CommsMode.Simulation)
             {
                 DisableComms();
             }
 
-            // else ignore command
             return (true);
         }
 
@@ -132,6 +131,8 @@ namespace WMComms
             {
                 statusTimer.Stop();
             }
+            // the next PollStarter enables comms again
+            commsEnabled = false;
 
             if (simStarters != null)
             {

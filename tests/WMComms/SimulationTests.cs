@@ -92,6 +92,24 @@ namespace WinMaster.Tests.WMComms
         }
 
         [Fact]
+        public void OfflineStopsTheSimulatorAndSimulationStartsItAgain()
+        {
+            StartSimulation(ParamSet(1, 2));
+            WaitFor(() => State == StarterStatus.Ready);
+
+            Assert.True(comms.SetMode(CommsMode.Offline));
+            Assert.Equal(StarterStatus.OffLine, State);
+            lastLiveData = null;
+            DateTime quiet = DateTime.Now.AddSeconds(1.5);
+            WaitFor(() => DateTime.Now > quiet);
+            Assert.Null(lastLiveData);
+
+            // WinMaster polls its starters again when it goes back to Simulation.
+            StartSimulation(ParamSet(1, 2));
+            WaitFor(() => lastLiveData != null && lastLiveData.StarterState == StarterStatus.Ready);
+        }
+
+        [Fact]
         public void StartRampsThroughStartingToRunningAndStopReturnsToReady()
         {
             StartSimulation(ParamSet(1, 2));
