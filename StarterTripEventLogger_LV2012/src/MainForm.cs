@@ -147,9 +147,9 @@ namespace StarterTripEventLogger_LV2012
 
                 string SafeFileName = openFileDialog1.SafeFileName;
                 // Keeps the part of the CSV name before its last underscore; for example
-                // "ABCD123456_EventLogs.csv" gives "ABCD123456". The chosen name must contain an
-                // underscore, or Remove throws.
-                string myShortFileName = SafeFileName.Remove(SafeFileName.LastIndexOf('_'));//.csv version extracted
+                // "ABCD123456_EventLogs.csv" gives "ABCD123456". A name without an underscore is
+                // kept whole.
+                string myShortFileName = SafeFileName.Contains("_") ? SafeFileName.Remove(SafeFileName.LastIndexOf('_')) : SafeFileName;//.csv version extracted
 
                 string directoryName = Path.GetDirectoryName(openFileDialog1.FileName); //Path where the selected csv exists
                 DirectoryInfo dInfo = new DirectoryInfo(directoryName);
@@ -164,9 +164,9 @@ namespace StarterTripEventLogger_LV2012
                     foreach (FileInfo file in Files)
                     {
                         // A version file pairs with the CSV only when its name contains "Version"
-                        // and its prefix before the last underscore equals the CSV prefix. The
-                        // first match wins.
-                        if (file.Name.Contains("Version"))
+                        // and an underscore, and its prefix before the last underscore equals the
+                        // CSV prefix. The first match wins.
+                        if (file.Name.Contains("Version") && file.Name.Contains("_"))
                         {
                             string my_filename = file.Name.Remove(file.Name.LastIndexOf('_'));  //This is from text version file
 
@@ -473,18 +473,19 @@ namespace StarterTripEventLogger_LV2012
                         DataRow newRow = pTable.Rows.Add();
                         for (int colCnt = 0; colCnt < dataCSV.Columns.Count; colCnt++)
                         {
+                            // A current or frequency whose bytes do not parse is shown blank.
+                            value_p = "";
 
 
                             if (dataCSV.Columns[colCnt].ColumnName.ToLower() == "seconds")
                             {
                                 // Builds "H:m:s" from hours in column 4, minutes in column 3 and
                                 // seconds in column 2. For example 14, 5, 9 gives "14:5:9", which
-                                // is shown as "02:05:09 PM". The parts must form a valid 24-hour
-                                // time, or ParseExact throws. This second pass runs outside the
-                                // try block of the translation pass.
+                                // is shown as "02:05:09 PM". Parts that do not form a valid
+                                // 24-hour time are shown as read, like the date.
                                 strTimeAndDate = dataCSV.Rows[index][4].ToString() + ":" + dataCSV.Rows[index][3].ToString() + ":" + dataCSV.Rows[index][2].ToString();
-                                DateTime dt = DateTime.ParseExact(strTimeAndDate, "H:m:s", null, System.Globalization.DateTimeStyles.None);
-                                string fomatetedTime = dt.ToString("hh:mm:ss tt", CultureInfo.InvariantCulture);
+                                DateTime dt;
+                                string fomatetedTime = DateTime.TryParseExact(strTimeAndDate, "H:m:s", null, System.Globalization.DateTimeStyles.None, out dt) ? dt.ToString("hh:mm:ss tt", CultureInfo.InvariantCulture) : strTimeAndDate;
 
                                 // The date is day/month/year taken from columns 5, 6 and 7 exactly
                                 // as read, with no padding or reformatting.

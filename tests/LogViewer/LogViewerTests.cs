@@ -123,13 +123,27 @@ namespace LogViewer.Tests
         }
 
         [Fact]
-        public void FileNameWithoutUnderscoreIsNotALog()
+        public void FileNameWithoutUnderscoreLoadsWithTheDivisorTheUserChooses()
         {
             string csv = Path.Combine(folder, "nounderscore.csv");
             File.WriteAllLines(csv, new[] { Header, Rows[0] });
+            // a version file of no starter, whose name has no prefix
+            File.WriteAllLines(Path.Combine(folder, "Version.txt"), new[] { "notes" });
 
-            Exception error = Assert.Throws<TargetInvocationException>(() => Click("loadCSVFileToolStripMenuItem_Click", csv + "\n"));
-            Assert.IsType<ArgumentOutOfRangeException>(error.InnerException);
+            // "Yes": the rating is below 600 A.
+            Click("loadCSVFileToolStripMenuItem_Click", csv + "\n", "key:Return");
+            Assert.Equal("30.0", Cell(0, "Current 1 (A)"));
+        }
+
+        [Fact]
+        public void RowWithUnreadableTimeAndCurrentsShowsThemAsRead()
+        {
+            string csv = WriteLog("CDEF000007", "Rating 0350 A", Rows[0], "1,1,30,10,,7,3,2023,1,0,0,0,,,,,,,,,5,36,25,12,0,0,0,0,1,159,0");
+            Click("loadCSVFileToolStripMenuItem_Click", csv + "\n");
+
+            Assert.Equal(":10:30 7/3/2023", Cell(1, "Time & Date"));
+            Assert.Equal("", Cell(1, "Current 1 (A)"));
+            Assert.Equal("", Cell(1, "Frequency (Hz)"));
         }
 
         [Fact]
