@@ -286,7 +286,7 @@ namespace StarterTripEventLogger_LV2012
             // 
             this.openFileDialog2.CheckPathExists = false;
             this.openFileDialog2.FileName = "*.csv";
-            this.openFileDialog2.Filter = "\"Delimited file (*.csv)|*.csv\";";
+            this.openFileDialog2.Filter = "Delimited file (*.csv)|*.csv";
             this.openFileDialog2.InitialDirectory = "\"\"";
             this.openFileDialog2.Title = "Locate and open a CSV file";
             // 
