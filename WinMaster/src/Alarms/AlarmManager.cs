@@ -145,7 +145,7 @@ namespace WinMaster.Alarms
                     {
                         if (alarm.Trigger.TriggerType == AlarmTriggerType.IndividualTrip)
                         {
-                            // StarterTrip alarms reset here whether or not they are enabled.
+                            // IndividualTrip alarms reset here whether or not they are enabled.
                             if (alarm.StarterAddress == address && alarm.Output.OutputState != AlarmOutputState.Off)
                             {
                                 if (alarm.Trigger.TriggerOnTripCode ||
